@@ -1,0 +1,9 @@
+using Game.Modes;
+using UnityEngine;
+using UnityEngine.UI;
+using Utils;
+
+public class LuckySpinCountdownTimer : MonoBehaviour
+{
+      
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Utils
+{
+public enum ButtonImageType
+{
+    DISABLE = 0,
+    BLUE,
+    ORANGE
+}
+}

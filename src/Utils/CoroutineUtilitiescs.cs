@@ -1,0 +1,11 @@
+using System.Text.RegularExpressions; // Needed for Regex
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Utils {
+#region CoroutineUtilities
+public class CoroutineUtilitiescs {
+
+}
+#endregion
+}
