@@ -57,6 +57,10 @@ public enum GiftType
 	Boost1 = 29,
 	Boost2 = 30,
 	NoAd = 31,
+	TheUnlockItem = 32,
+	NewUpgradeStickman = 33,
+	Luncky_Spin = 34,
+	Dream_Spin = 35,
 }
 
 public enum ParticleMoveType

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using PathologicalGames;
 
 public class FlappySurprise : MonoBehaviour {
 	public float speed = 1.8f;

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Video;
 using DG.Tweening;
-using Boo.Lang;
-using Reg;
+using System.Collections.Generic;
 
 [System.Serializable]
 public class TransferFlowAd

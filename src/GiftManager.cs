@@ -3,32 +3,6 @@ using System;
 using System.Collections.Generic;
 
 
-public enum GiftType
-{
-    SpinReward = 0,
-    SpinReward_Box = 1,
-    Coin_240 = 2,
-    Coin_50_200 = 3,
-    Coin_200_300 = 4,
-    Coin_300_500 = 5,
-    Coin_600 = 6,
-    TheUnlockItem = 24,
-    NewUpgradeStickman = 15,
-    Stickman = 9,
-    Boost1 = 10,
-    Boost2 = 11,
-    InkColor = 12,
-    Ball = 13,
-    NoCoins = 14,
-    MoreCoin = 7,
-    Coin_240AndBall = 16,
-    Luncky_Spin = 18,
-    Dream_Spin = 17,
-    TheUnlockItemBox = 19,
-    NewUpgradeStickmanBox = 20,
-    None = 21,
-}
-
 public class GiftManager
 {
     private static GiftManager instance = null;

@@ -234,7 +234,7 @@ public class HomeController : BasePageController
 
     public void OnSettingsClicked()
     {
-        SceneNavigator.GotoSettings();
+        SceneNavigator.GotoSettings(true);
         UserBehaviorUtil.TrackUserBehavior("home", "setting", false);
     }
 

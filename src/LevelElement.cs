@@ -3,8 +3,6 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Common;
-using Analytics;
 
 public struct LevelCellInfo
 {

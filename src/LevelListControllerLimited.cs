@@ -3,15 +3,7 @@ using UnityEngine.SceneManagement;
 using System.Collections.Generic;
 ////////////// Dependencies.
 using DG.Tweening;
-using JalleRen.Platform;
-using JalleRen.Core;
-using JalleRen.Utils;
-using JalleRen.Level;
-using JalleRen.DataModel;
-using JalleRen.Audio;
 using UnityEngine.UI;
-using JalleRen.Dialog;
-using JalleRen.Logic;
 
 public class LevelListControllerLimited : BasePageController {
 	public Text titleText;

@@ -1,4 +1,3 @@
-using Game.Modes;
 using UnityEngine;
 using UnityEngine.UI;
 using Utils;

@@ -1,9 +1,8 @@
 using UnityEngine;
 using DG.Tweening;
-using Reg;
+using static Reg;
 using SimpleJSON;
 using UnityEngine.UI;
-using LitJson;
 using System;
 
 #if SUPER_SDK

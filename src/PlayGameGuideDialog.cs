@@ -1,7 +1,5 @@
-using Reg;
 
 using SimpleJSON;
-using LitJson;
 using UnityEngine;
 using DG.Tweening;
 using UnityEngine.UI;
@@ -24,7 +22,7 @@ public class PlayGameGuideDialog : Dialog
         if (CPlayerPrefs.IsFirstTimePlay())
         {
             CPlayerPrefs.SetFirstTimePlay(false);
-            Reg.Reg.isRecordUserBehavior = true;
+            Reg.isRecordUserBehavior = true;
         }
         SceneNavigator.GotoLevel(GameRecord.CurrentLevel, true);
         JSONObject json = new JSONObject();

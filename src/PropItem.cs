@@ -12,4 +12,8 @@ public class PropItem
     {
         IsPaid = isPaid;
     }
+    public virtual PropItemType GetPropItemType()
+    {
+        return Type;
+    }
 }

@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Reg;
 using DG.Tweening;
 using SimpleJSON;
-using Spine.Unity;
 
 public class ScratcherDialogContext : DialogContext
 {

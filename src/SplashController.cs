@@ -6,6 +6,8 @@ public class SplashController : MonoBehaviour
 	void Awake()
 	{
 		new GameRecord();
+		AppHintRewardAd.RegisterAllAdCallbacks(AndroidAdBridge.Instance);
+		VideoController.Instance.Setup();
 	}
 
 	// Use this for initialization

@@ -2,12 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 
-public enum StageGuideType {
-    Company,
-    Trump,
-    Ballon,
-}
-
 public class StageGuide : MonoBehaviour {
 
     [SerializeField]

@@ -1,6 +1,4 @@
-using Core.Managers.audio;
 using DG.Tweening;
-using DG.Tweening.Core;
 using UnityEngine;
 
 public class TargetCoin : MonoBehaviour

@@ -2,13 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-//颜料或者指示灯的类型
-public enum StickUpgradeType
-{
-    InkColor,
-    IndicatorDisplay, //内侧有颜色，外侧也有颜色
-}
-
 //升级颜料或者指示灯的 类型和Item的名称
 public class UpgradeItem
 {

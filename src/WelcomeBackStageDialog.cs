@@ -2,8 +2,6 @@ using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 using System.Collections;
 
 public class WelcomeBackStageDialog : Dialog<WelcomeBackStageDialogContext>
@@ -247,25 +245,6 @@ public class WelcomeBackStageDialog : Dialog<WelcomeBackStageDialogContext>
         ClaimWithAnim(heartsCount);
     }
 
-    private IEnumerator DelayExcuteTask(float time, int coinNum)
-    {
-        yield return new WaitForSeconds(time);
-        PlayAnim(coinNum);
-    }
-
-    private void PlayAnim(int coins)
-    {
-        if (isShowRewardAnim)
-        {
-            return;
-        }
-        isShowRewardAnim = true;
-        AddCoinAnimation prefab = Resources.Load<AddCoinAnimation>("Dialogs/AddCoinsAnim");
-        AddCoinAnimation animInstance = Instantiate<AddCoinAnimation>(prefab);
-        animInstance.gameObject.SetActive(true);
-        animInstance.AddCoins = coins;
-        animInstance.isPositionCenter = false;
-    }
     public void OnAddCoinAnimEnd(AppEvent evt)
     {
         this.Close();

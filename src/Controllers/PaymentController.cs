@@ -1,7 +1,6 @@
 using Controllers;
 using DG.Tweening;
 using UnityEngine;
-using DG.Tweening.Core;
 
 namespace Controllers
 {

@@ -1,0 +1,26 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// the game keeps static state, as one Unity process does: tests run one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// A fresh start for each test: its own save folder, the engine reset, the start program's tables and Splash.
+public static class TestGame
+{
+    // prefs: PlayerPrefs to hold before the game starts (a saved game); notify: the launch intent
+    public static void Boot(Action prefs = null, string notify = null, float seconds = 3)
+    {
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory().FullName);
+        Environment.SetEnvironmentVariable("GAME_LAUNCH_NOTIFY", notify);
+        Host.Reset();
+        if (prefs != null)
+        {
+            prefs();
+            PlayerPrefs.Save();
+        }
+        Commands.Boot();
+        Commands.Run("wait " + seconds);
+    }
+}
