@@ -236,6 +236,7 @@ public class FloatHintAnim : MonoBehaviour
     private void OnVideoClicked() {
         if (isClickVideoBtn == false && isRewarded == false) {
             AppHintRewardAd.TopHint.ShowAd();
+            isClickVideoBtn = true;
         }
     }
     

@@ -464,6 +464,7 @@ public class SpinRewardDialog : Dialog<SpinRewardDialogContext>
         StickUpgradeItem item = StickUpgradeManager.Instance.GetRareStickmanItem(false);
         if(item == null)
         {
+            AfterGetReward(canSpinAgain, isDelayClose);
             return;
         }
         Sprite stickmanSprite = StickUpgradeManager.Instance.GetStickmanSprite(item);

@@ -52,7 +52,6 @@ public class StickmanEnterTip : Dialog
         yield return new WaitForSecondsRealtime(dismissTime);
         coroutine = null;
         Close();
-        if (this.didDissmissAction != null) this.didDissmissAction();
     }
 
     protected override void PlayShowSound()

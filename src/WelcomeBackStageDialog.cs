@@ -236,6 +236,8 @@ public class WelcomeBackStageDialog : Dialog<WelcomeBackStageDialogContext>
 
     private void OnVideoClosed(AppEvent evt)
     {
+        if (isRewarded) return;
+        isRewarded = true;
         float heartsCount = initReward;
         if (hasReward)
         {

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,12 +9,9 @@ public class ChallengeTests
 {
     int restarts;
 
-    void Boot()
+    void Boot(Action prefs = null)
     {
-        Environment.SetEnvironmentVariable("GAME_DATA_DIR", Directory.CreateTempSubdirectory().FullName);
-        Host.Reset();
-        Commands.Boot();
-        Commands.Run("wait 3");
+        TestGame.Boot(prefs);
         Reg.EventDispatcher.AddEventListener<AppEvent>("restart_game", e => restarts++);
     }
 
@@ -32,10 +28,15 @@ public class ChallengeTests
     static bool DialogOpen => UnityEngine.Object.FindObjectsOfType<ChallengeContinueDialog>().Any();
 
     [Fact]
-    public void J45_ListShowsEachChallengeAndACellStartsItsSavedChapter()
+    public void J45_ListShowsEachChallengeBackGoesHomeAndACellStartsItsSavedChapter()
     {
-        Boot();
-        PlayerPrefs.SetInt("challenge_chapter_2", 2);
+        Boot(() => PlayerPrefs.SetInt("challenge_chapter_2", 2));
+        var home = SceneManager.GetActiveScene().name;
+        Commands.Run("tap HomeController.OnChallengeClicked");
+        Commands.Run("wait 1");
+        Commands.Run("tap ChallengeListController.OnBackClicked");
+        Commands.Run("wait 1");
+        Assert.Equal(home, SceneManager.GetActiveScene().name);
         Commands.Run("tap HomeController.OnChallengeClicked");
         Commands.Run("wait 1");
         var screen = Commands.Run("dump");
@@ -49,18 +50,6 @@ public class ChallengeTests
         Commands.Run("wait 1");
         Assert.Equal("Level2004", SceneManager.GetActiveScene().name);
         Assert.Equal(2, PlayerPrefs.GetInt("last_challenge_id"));
-    }
-
-    [Fact]
-    public void J45_BackGoesHome()
-    {
-        Boot();
-        var home = SceneManager.GetActiveScene().name;
-        Commands.Run("tap HomeController.OnChallengeClicked");
-        Commands.Run("wait 1");
-        Commands.Run("tap ChallengeListController.OnBackClicked");
-        Commands.Run("wait 1");
-        Assert.Equal(home, SceneManager.GetActiveScene().name);
     }
 
     [Fact]

@@ -114,6 +114,10 @@ public class SettingsTests
         Assert.True(failed);
         Assert.True(Shown("trailVIPButton"));
         Assert.False(Shown("crown"));
+        PlatformUtils.TestBillingPaid = true;
+        Commands.Run("tap trailVIPButton");
+        Commands.Run("wait 1");
+        Assert.True(Shown("crown") && !Shown("trailVIPButton"));
     }
 
     [Fact]

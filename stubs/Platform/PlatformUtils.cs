@@ -10,7 +10,7 @@ public static class PlatformUtils
     // Set only by tests: billing then answers PaymentSuccess and the paid states are true. Nothing in the game or the start sets it.
     public static bool TestBillingPaid;
 
-    // Native messages reach the game on the frame loop; the ad SDK starts with the first frame.
+    // Native messages (billing, sign-in, ads, cloud save) reach the game on the next frame.
     static List<Action> later = new List<Action>();
 
     static PlatformUtils()
@@ -22,7 +22,6 @@ public static class PlatformUtils
 
     static void Deliver()
     {
-        _ = AndroidAdBridge.Instance;
         List<Action> due = later;
         later = new List<Action>();
         foreach (Action a in due) a();

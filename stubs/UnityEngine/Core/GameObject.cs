@@ -11,17 +11,15 @@ namespace UnityEngine
         internal bool asset = Host.assetDepth > 0, kept, activeFlag = true;
         internal string resPath;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] components)
+        public GameObject(string name)
         {
             this.name = name;
             var t = new RectTransform();
             t.gameObject = this;
-            this.components.Add(t);
+            components.Add(t);
             if (!asset) Host.roots.Add(this);
-            foreach (var c in components) AddComponent(c);
         }
 
         public Transform transform => (Transform)components[0];

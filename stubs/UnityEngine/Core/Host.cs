@@ -103,7 +103,7 @@ namespace UnityEngine
             return templates[path] = go;
         }
 
-        internal static T Clone<T>(T original, Transform parent, Vector3? position, Quaternion rotation = default) where T : Object
+        internal static T Clone<T>(T original, Transform parent, Vector3? position, Quaternion rotation) where T : Object
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var src = original as GameObject ?? (original as Component)?.gameObject;
@@ -133,12 +133,11 @@ namespace UnityEngine
 
         static GameObject CopyTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer, activeFlag = src.activeFlag };
+            var go = new GameObject(src.name) { tag = src.tag, activeFlag = src.activeFlag };
             RectTransform t = (RectTransform)go.transform, st = (RectTransform)src.transform;
             (t.localPosition, t.localScale, t.localRotation, t.sizeDelta) = (st.localPosition, st.localScale, st.localRotation, st.sizeDelta);
             map[src] = go;
             map[st] = t;
-            if (parent != null) t.SetParent(parent, false);
             foreach (var c in src.components.Where(c => !(c is Transform) && !c.destroyed))
             {
                 var k = (Component)memberwiseClone.Invoke(c, null);
@@ -148,6 +147,7 @@ namespace UnityEngine
                 map[c] = k;
             }
             foreach (var child in st.children.ToArray()) CopyTree(child.gameObject, t, map);
+            if (parent != null) t.SetParent(parent, false); // after the copy: a prefab may be copied into itself
             return go;
         }
 
@@ -344,12 +344,14 @@ namespace UnityEngine
 
         // Reset re-runs type initializers (ConstructorInfo.Invoke would not; a call from emitted code does), which is
         // only right for types already initialized; so every type is initialized when this assembly loads
+#pragma warning disable CA2255
         [ModuleInitializer]
         internal static void InitAll()
         {
             foreach (var t in GameTypes().Where(t => t.TypeInitializer != null))
                 try { RuntimeHelpers.RunClassConstructor(t.TypeHandle); } catch (Exception e) { Report(e.InnerException ?? e); }
         }
+#pragma warning restore CA2255
 
         public static void Reset()
         {

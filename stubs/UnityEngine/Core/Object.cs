@@ -13,18 +13,15 @@ namespace UnityEngine
         public override string ToString() => name;
         public override bool Equals(object other) => other is Object o && this == o;
         public override int GetHashCode() => base.GetHashCode();
-        public int GetInstanceID() => base.GetHashCode();
 
         static bool IsNull(Object o) => (object)o == null || o.destroyed;
         public static bool operator ==(Object a, Object b) => IsNull(a) ? IsNull(b) : !IsNull(b) && ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
 
-        public static T Instantiate<T>(T original) where T : Object => Host.Clone(original, null, null);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Host.Clone(original, parent, null);
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object => Host.Clone(original, parent, null);
+        public static T Instantiate<T>(T original) where T : Object => Host.Clone(original, null, null, default);
+        public static T Instantiate<T>(T original, Transform parent) where T : Object => Host.Clone(original, parent, null, default);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Host.Clone(original, null, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Host.Clone(original, parent, position, rotation);
 
         public static void Destroy(Object obj, float t = 0) => Host.Destroy(obj, t);
         public static void DestroyImmediate(Object obj) => Host.DestroyNow(obj);

@@ -27,6 +27,6 @@ namespace UnityEngine
         public static void DeleteKey(string key) { Remove(key); Save(); }
         static void Remove(string key) { store.ints.Remove(key); store.floats.Remove(key); store.strings.Remove(key); }
         public static void DeleteAll() { store = new Store(); Save(); }
-        public static void Save() => System.IO.File.WriteAllText(File, JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true }));
+        public static void Save() => System.IO.File.WriteAllText(File, JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
     }
 }

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+static class StageGuideDialogPrefab
+{
+    // the guide's own upgrade buttons float their "+x/s" text from a prefab
+    [Prefab("Dialogs/StageGuideDialog")]
+    static GameObject StageGuideDialog()
+    {
+        var dialog = Host.Spawn<StageGuideDialog>("StageGuideDialog");
+        foreach (var button in dialog.GetComponentsInChildren<StageUpgradeButton>(true)) button.transform.Find("infoPrefab").SetParent(null);
+        return dialog.gameObject;
+    }
+}

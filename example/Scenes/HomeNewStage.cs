@@ -1,0 +1,42 @@
+using System.Reflection;
+using UnityEngine;
+
+// HomeNew's stickman stage: the stage, its item and stickman upgrade buttons (their content set as the stage's
+// controller sets it at load), the boost and play buttons, the tap layer and the camera it maps taps with.
+static partial class HomeNewScene
+{
+    static partial void AddStage()
+    {
+        Host.Spawn<Camera>("Main Camera").tag = "MainCamera";
+        var stage = Host.Spawn<StageController>("StageController");
+        var upgrades = StickUpgradeManager.Instance;
+        UpgradeButton("itemUpgradeButton", stage).SetContent(upgrades.GetCurrentUpgradeItem(), StageUpgradeButtonType.ItemUpgrade);
+        UpgradeButton("stickmanUpgradeButton", stage).SetContent(upgrades.GetCurrentStickmanUpgradeItem(), StageUpgradeButtonType.StickmanUpgrade);
+        Badge(Host.Spawn<BoosterButton>("BoosterButton"));
+        var play = Host.Spawn<PlayButton>("PlayButton");
+        Object.DestroyImmediate(play.coinEffectPrefab);
+        play.coinEffectPrefab = Resources.Load<ParticleSystem>("ParticleSystem").gameObject;
+        var taps = Host.Spawn<TouchScreenEffects>("TouchScreenEffects");
+        Object.DestroyImmediate(taps.effectPrefab);
+        taps.effectPrefab = Resources.Load<GameObject>("TouchEffect");
+        Host.Spawn<AdjustHearCountPerTouch>("heartsPerTap");
+    }
+
+    // the "+x/s" text that floats up on a purchase is a prefab of its own
+    static StageUpgradeButton UpgradeButton(string name, StageController stage)
+    {
+        var button = Host.Spawn<StageUpgradeButton>(name);
+        Object.DestroyImmediate(button.stageController.gameObject);
+        button.stageController = stage;
+        ChallengeListScene.Replace(button, "infoPrefab", Resources.Load<FadeUpAway>("FadeUpAway"));
+        Badge(button);
+        return button;
+    }
+
+    // the count sits on its badge, shown and hidden with it
+    static void Badge(Component button) => button.transform.Find("upgradeText").SetParent(button.transform.Find("upgradeMark"), false);
+
+    // a picture for each of the five stages, in a stage prefab's private sprite list
+    internal static void StagePictures(Component owner, string field) => owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic)
+        .SetValue(owner, new[] { new Sprite(), new Sprite(), new Sprite(), new Sprite(), new Sprite() });
+}
