@@ -730,7 +730,7 @@ public class UserStrategy
 
         public static bool IsDisableRewardBoost()
         {           
-            int count = CPlayerPrefs.GetInt("double_coins_func_start_time", 0);
+            int count = CPlayerPrefs.GetInt("free_boost_times", 0);
             return count >= 5;
         }
 

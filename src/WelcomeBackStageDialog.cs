@@ -247,6 +247,25 @@ public class WelcomeBackStageDialog : Dialog<WelcomeBackStageDialogContext>
         ClaimWithAnim(heartsCount);
     }
 
+    private IEnumerator DelayExcuteTask(float time, int coinNum)
+    {
+        yield return new WaitForSeconds(time);
+        PlayAnim(coinNum);
+    }
+
+    private void PlayAnim(int coins)
+    {
+        if (isShowRewardAnim)
+        {
+            return;
+        }
+        isShowRewardAnim = true;
+        AddCoinAnimation prefab = Resources.Load<AddCoinAnimation>("Dialogs/AddCoinsAnim");
+        AddCoinAnimation animInstance = Instantiate<AddCoinAnimation>(prefab);
+        animInstance.gameObject.SetActive(true);
+        animInstance.AddCoins = coins;
+        animInstance.isPositionCenter = false;
+    }
     public void OnAddCoinAnimEnd(AppEvent evt)
     {
         this.Close();

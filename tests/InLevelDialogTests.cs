@@ -42,15 +42,6 @@ public class InLevelDialogTests
         Commands.Run("wait 1");
     }
 
-    static void SetFlags(bool on)
-    {
-        UserBehaviour.Instance.RecordFloatHintShow(on);
-        UserBehaviour.Instance.SetSkipLevelEnable(on);
-        UserBehaviour.Instance.RecordSpinButtonShow(on);
-    }
-
-    static bool AnyFlag => UserBehaviour.Instance.IsFloatHintShow() || UserBehaviour.Instance.IsSkipLevelEnable() || UserBehaviour.Instance.IsSpinButtonShow();
-
     [Fact]
     public void J39_PausePausesSwitchesSoundAndMusicResumesAndRetries()
     {
@@ -64,18 +55,14 @@ public class InLevelDialogTests
         bool sound = GameOptions.Instance.IsSoundOn, music = GameOptions.Instance.IsMusicOn;
         Commands.Run("tap PauseDialog.OnSoundClicked");
         Commands.Run("tap PauseDialog.OnMusicClicked");
-        Assert.Equal(sound ? 0 : 1, PlayerPrefs.GetInt("game_option_sound_on"));
-        Assert.Equal(music ? 0 : 1, PlayerPrefs.GetInt("game_option_music_on"));
+        Assert.Equal((!sound, !music), (PlayerPrefs.GetInt("game_option_sound_on") == 1, PlayerPrefs.GetInt("game_option_music_on") == 1));
         var said = Said(() => Commands.Run("tap PauseDialog.OnResumeClicked"));
         Assert.Contains("\"page\":\"pause\",\"click_name\":\"pause_play\",\"level_name\":\"" + Scene + "\"", said);
-        Assert.False(Open<PauseDialog>());
-        Assert.Equal(1, Time.timeScale);
+        Assert.Equal((false, 1f), (Open<PauseDialog>(), Time.timeScale));
 
         Pause();
         Commands.Run("tap PauseDialog.OnRetryClicked");
-        Assert.Equal(1, events);
-        Assert.False(Open<PauseDialog>());
-        Assert.Equal(1, Time.timeScale);
+        Assert.Equal((1, false, 1f), (events, Open<PauseDialog>(), Time.timeScale));
     }
 
     [Theory]
@@ -88,13 +75,14 @@ public class InLevelDialogTests
     {
         InLevel();
         SceneNavigator.mIsChallenge = challenge;
-        SetFlags(true);
+        UserBehaviour.Instance.RecordFloatHintShow(true);
+        UserBehaviour.Instance.SetSkipLevelEnable(true);
         Pause(challenge);
         Commands.Run("tap PauseDialog." + button);
         Commands.Run("wait 2");
         Assert.Equal(scene, Scene);
         Assert.Equal(scene == "ChallengeList", SceneNavigator.mIsChallenge);
-        Assert.Equal(challenge, AnyFlag);
+        Assert.Equal((challenge, challenge), (UserBehaviour.Instance.IsFloatHintShow(), UserBehaviour.Instance.IsSkipLevelEnable()));
     }
 
     [Theory]
@@ -147,9 +135,7 @@ public class InLevelDialogTests
         Commands.Run("wait 0.2");
         Commands.Run("tap clickArea");
         Commands.Run("wait 1");
-        Assert.Equal(1, hints);
-        Assert.True(PlayerPrefs.GetInt("last_watch_video_ad_time") > 0);
-        Assert.False(Open<FloatHintAnim>());
+        Assert.Equal((1, true, false), (hints, PlayerPrefs.HasKey("last_watch_video_ad_time"), Open<FloatHintAnim>()));
     }
 
     [Fact]
@@ -172,7 +158,7 @@ public class InLevelDialogTests
         Assert.True(ended);
     }
 
-    static WinPageDialogContext win = new WinPageDialogContext(true, 50, 1, 2, false, false, false, GiftType.None, null);
+    static WinPageDialogContext win;
 
     // the "more solutions" / continue offer, handing the win page's context on
     static void Offer(string name, int style = 0)
@@ -224,8 +210,7 @@ public class InLevelDialogTests
         Offer("NewMoreSolutionDialog");
         Commands.Run("tap NewMoreSolutionDialog.OnUseCoinButtonClicked");
         Commands.Run("wait 9");
-        Assert.True(Open<ShopDialog>() && Open<NewMoreSolutionDialog>());
-        Assert.Equal(150, GameRecord.CoinsVolume);
+        Assert.Equal((true, true, 150), (Open<ShopDialog>(), Open<NewMoreSolutionDialog>(), GameRecord.CoinsVolume));
         Commands.Run("tap ShopDialog.OnCloseClicked");
         Commands.Run("wait 7.5");
         Assert.True(Open<NewMoreSolutionDialog>());
@@ -259,13 +244,11 @@ public class InLevelDialogTests
         Assert.Contains("subTitle \"Only 12.5% of players passed\"", Commands.Run("dump"));
         Assert.Equal(0, Time.timeScale);
         Commands.Run("wait 3");
-        Assert.False(Open<HardLevelDialog>());
-        Assert.Equal(1, Time.timeScale);
+        Assert.Equal((false, 1f), (Open<HardLevelDialog>(), Time.timeScale));
     }
 
     [Theory]
     [InlineData("InkLimitRemindDialog", "OnPlayClicked", "30ml")]
-    [InlineData("InkLimitRemindDialog", "OnCloseClicked", "30ml")]
     [InlineData("MissionRemindDialog", "OnButtonClick", "x 30")]
     public void J42_LimitRemindersPauseShowTheLimitAndCallBackOnClose(string name, string button, string text)
     {

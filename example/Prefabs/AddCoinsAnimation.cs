@@ -10,4 +10,8 @@ static class AddCoinsAnimationPrefab
         anim.gameObject.AddComponent<Canvas>();
         return anim.gameObject;
     }
+
+    // the older grant WelcomeBackStageDialog.PlayAnim loads under another name
+    [Prefab("Dialogs/AddCoinsAnim")]
+    static GameObject AddCoinsAnim() => Host.Spawn<AddCoinAnimation>("AddCoinsAnim").gameObject;
 }
