@@ -27,15 +27,6 @@ public class InLevelDialogTests
 
     void Count(string name) => Reg.EventDispatcher.AddEventListener<AppEvent>(name, e => events++);
 
-    static string Said(Action act)
-    {
-        var old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { act(); } finally { Console.SetOut(old); }
-        return log.ToString();
-    }
-
     static void Pause(bool challenge = false)
     {
         DialogUtil.ShowDialogWithContext("PauseDialog", new PauseDialogContext(challenge));
@@ -56,7 +47,7 @@ public class InLevelDialogTests
         Commands.Run("tap PauseDialog.OnSoundClicked");
         Commands.Run("tap PauseDialog.OnMusicClicked");
         Assert.Equal((!sound, !music), (PlayerPrefs.GetInt("game_option_sound_on") == 1, PlayerPrefs.GetInt("game_option_music_on") == 1));
-        var said = Said(() => Commands.Run("tap PauseDialog.OnResumeClicked"));
+        var said = TestGame.Said(() => Commands.Run("tap PauseDialog.OnResumeClicked"));
         Assert.Contains("\"page\":\"pause\",\"click_name\":\"pause_play\",\"level_name\":\"" + Scene + "\"", said);
         Assert.Equal((false, 1f), (Open<PauseDialog>(), Time.timeScale));
 
@@ -185,7 +176,7 @@ public class InLevelDialogTests
         var screen = Commands.Run("dump");
         Assert.Contains("levelText \"" + (name == "MoreSolutionDialog2" ? "LEVEL 5" : "Level 5") + "\"", screen);
         Assert.Equal(2, Object.FindObjectsOfType<Image>().Count(i => i.sprite?.name == "starFill"));
-        var said = Said(() => { Commands.Run("tap " + name + "." + button); Commands.Run("wait 1"); });
+        var said = TestGame.Said(() => { Commands.Run("tap " + name + "." + button); Commands.Run("wait 1"); });
         Assert.DoesNotContain("Exception", said);
         Assert.False(Open<Dialog>());
         Assert.Equal((coinsLeft == 0 ? 300 : coinsLeft, gameCenter), (GameRecord.CoinsVolume, win.ShowGameCenter));

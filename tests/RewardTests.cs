@@ -44,15 +44,6 @@ public class RewardTests
         Commands.Run(FormattableString.Invariant($"wait {wait}"));
     }
 
-    static string Said(Action act)
-    {
-        var old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { act(); } finally { Console.SetOut(old); }
-        return log.ToString();
-    }
-
     // the prize a spin cell or a scratch card shows has landed (coins counted from `coins`)
     static void AssertGranted(string prize, int coins)
     {
@@ -344,7 +335,7 @@ public class RewardTests
     {
         Boot();
         DialogUtil.ShowDialog("NotificationGuideGiftDialog");
-        var said = Said(() => Tap("NotificationGuideGiftDialog.OnOKButtonClicked"));
+        var said = TestGame.Said(() => Tap("NotificationGuideGiftDialog.OnOKButtonClicked"));
         Assert.Contains("native: notification permission requested", said);
         Assert.Equal(200, Coins);
         Assert.Null(Open<NotificationGuideGiftDialog>());

@@ -23,15 +23,6 @@ public class SettingsTests
     static bool Shown(string name) => GameObject.Find(name) != null;
     static bool MusicPlaying => GameObject.Find("AudioManager(Clone)/bgmAudioSource").GetComponent<AudioSource>().isPlaying;
 
-    static string Said(Action act)
-    {
-        var old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { act(); } finally { Console.SetOut(old); }
-        return log.ToString();
-    }
-
     [Fact]
     public void J13_SwitchesFlipPersistAndSurviveARestart()
     {
@@ -76,7 +67,7 @@ public class SettingsTests
         Commands.Run("wait 1");
         Assert.True(Shown("saveButton") && Shown("loadButton"));
         Assert.False(Shown("fbConnectObject"));
-        Assert.Contains("toast: Upload successful", Said(() => { Commands.Run("tap saveButton"); Commands.Run("wait 1"); }));
+        Assert.Contains("toast: Upload successful", TestGame.Said(() => { Commands.Run("tap saveButton"); Commands.Run("wait 1"); }));
         GameRecord.CostCoins(200);
         GameRecord.Win(9);
         Commands.Run("tap loadButton");
@@ -124,7 +115,7 @@ public class SettingsTests
     public void J17_ContactRateShareReachThePlatformAndBackGoesHome()
     {
         Settings();
-        var said = Said(() =>
+        var said = TestGame.Said(() =>
         {
             foreach (var m in new[] { "Contact", "Rate", "Share", "Restore" }) Commands.Run("tap SettingsController.On" + m + "Clicked");
         });

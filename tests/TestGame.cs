@@ -23,4 +23,14 @@ public static class TestGame
         Commands.Boot();
         Commands.Run("wait " + seconds);
     }
+
+    // what the game printed (its log, reports, toasts) while act ran
+    public static string Said(Action act)
+    {
+        var old = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try { act(); } finally { Console.SetOut(old); }
+        return log.ToString();
+    }
 }
