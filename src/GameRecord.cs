@@ -175,8 +175,12 @@ public class GameRecord
 		return record.ToString();
 	}
 
+	// an empty answer: no cloud save yet, nothing to restore
 	public static void RestoreRecordData(string json)
 	{
+		if (string.IsNullOrEmpty(json)) {
+			return;
+		}
 		ReadRecord(json);
 		Save();
 		Reg.OnCoinCountChanged.Invoke();
