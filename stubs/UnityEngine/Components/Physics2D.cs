@@ -1,7 +1,7 @@
 // Stands in for UnityEngine's 2D physics components: data holders; contacts come from the host.
 namespace UnityEngine
 {
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+    public enum RigidbodyType2D { Dynamic }
 
     public class Rigidbody2D : Component
     {

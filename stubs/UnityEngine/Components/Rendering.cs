@@ -18,7 +18,7 @@ namespace UnityEngine
         public int sortingOrder;
     }
 
-    public enum SpriteDrawMode { Simple, Sliced, Tiled }
+    public enum SpriteDrawMode { Simple, Sliced }
 
     public class SpriteRenderer : Renderer
     {
@@ -35,7 +35,7 @@ namespace UnityEngine
 
     public class ParticleSystemRenderer : Renderer { }
 
-    public enum ParticleSystemSimulationSpace { Local, World, Custom }
+    public enum ParticleSystemSimulationSpace { Local }
 
     // Nothing is simulated, so a system holds no live particles.
     public class ParticleSystem : Component

@@ -4,7 +4,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { Android, IPhonePlayer }
+    public enum RuntimePlatform { Android }
 
     public static class Application
     {
@@ -13,6 +13,5 @@ namespace UnityEngine
         public static string persistentDataPath =>
             dataPath ??= Directory.CreateDirectory(Path.GetFullPath(Environment.GetEnvironmentVariable("GAME_DATA_DIR") ?? ".userdata")).FullName;
         public static void OpenURL(string url) => Console.WriteLine("OpenURL: " + url);
-        public static void Quit() => Console.WriteLine("Quit");
     }
 }

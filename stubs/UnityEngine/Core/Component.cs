@@ -11,8 +11,6 @@ namespace UnityEngine
         public bool CompareTag(string t) => go.tag == t;
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(System.Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => go.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();

@@ -24,7 +24,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1 : 0;
     }
 
     public sealed class Coroutine : YieldInstruction
@@ -36,7 +35,6 @@ namespace UnityEngine
         Func<bool> ready;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; stack.Push(routine); }
-        internal bool Runs(IEnumerator routine) => stack.Contains(routine);
 
         // resumes when its wait is over (endPhase: the end-of-frame pass); false once finished
         internal bool Tick(bool endPhase)

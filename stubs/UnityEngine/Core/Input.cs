@@ -3,8 +3,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum KeyCode { None, Escape = 27 }
+    public enum TouchPhase { Began, Moved, Ended, Canceled }
+    public enum KeyCode { Escape = 27 }
 
     public struct Touch
     {
@@ -25,9 +25,7 @@ namespace UnityEngine
         public static Touch GetTouch(int index) => touch.Value;
         public static bool GetMouseButton(int button) => button == 0 && touch?.phase == TouchPhase.Began;
         public static bool GetMouseButtonDown(int button) => GetMouseButton(button);
-        public static bool GetMouseButtonUp(int button) => button == 0 && touch?.phase == TouchPhase.Ended;
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key);
-        public static bool GetKey(KeyCode key) => keys.Contains(key);
 
         // a press is down for one frame, lifted the next
         internal static void Step()

@@ -19,7 +19,5 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) => Host.coroutines.ForEach(c => { if (c.owner == this && c.Runs(routine)) c.done = true; });
-        public void StopAllCoroutines() => Host.coroutines.ForEach(c => { if (c.owner == this) c.done = true; });
     }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
         class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
@@ -18,15 +17,12 @@ namespace UnityEngine
         static Store store = System.IO.File.Exists(File) ? JsonSerializer.Deserialize<Store>(System.IO.File.ReadAllText(File)) : new Store();
 
         public static int GetInt(string key, int defaultValue = 0) => store.ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => store.floats.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => store.strings.TryGetValue(key, out var v) ? v : defaultValue;
         public static void SetInt(string key, int value) { Remove(key); store.ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Remove(key); store.floats[key] = value; Save(); }
         public static void SetString(string key, string value) { Remove(key); store.strings[key] = value; Save(); }
-        public static bool HasKey(string key) => store.ints.ContainsKey(key) || store.floats.ContainsKey(key) || store.strings.ContainsKey(key);
+        public static bool HasKey(string key) => store.ints.ContainsKey(key) || store.strings.ContainsKey(key);
         public static void DeleteKey(string key) { Remove(key); Save(); }
-        static void Remove(string key) { store.ints.Remove(key); store.floats.Remove(key); store.strings.Remove(key); }
-        public static void DeleteAll() { store = new Store(); Save(); }
+        static void Remove(string key) { store.ints.Remove(key); store.strings.Remove(key); }
         public static void Save() => System.IO.File.WriteAllText(File, JsonSerializer.Serialize(store, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
     }
 }

@@ -8,10 +8,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset() : this(new byte[0]) { }
         internal TextAsset(byte[] data) { this.data = data; }
         public string text => System.Text.Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
-        public byte[] bytes => data;
     }
 
     public static class Resources
