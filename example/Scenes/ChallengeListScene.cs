@@ -23,8 +23,6 @@ static class ChallengeListScene
     internal static void Replace(Component owner, string field, Object value)
     {
         var f = owner.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic);
-        var old = f.GetValue(owner);
-        Object.DestroyImmediate(old as GameObject ?? ((Component)old).gameObject);
-        f.SetValue(owner, value);
+        f.SetValue(owner, LevelListScene.Put((Object)f.GetValue(owner), value));
     }
 }

@@ -14,11 +14,9 @@ static partial class HomeNewScene
         UpgradeButton("stickmanUpgradeButton", stage).SetContent(upgrades.GetCurrentStickmanUpgradeItem(), StageUpgradeButtonType.StickmanUpgrade);
         Badge(Host.Spawn<BoosterButton>("BoosterButton"));
         var play = Host.Spawn<PlayButton>("PlayButton");
-        Object.DestroyImmediate(play.coinEffectPrefab);
-        play.coinEffectPrefab = Resources.Load<ParticleSystem>("ParticleSystem").gameObject;
+        play.coinEffectPrefab = LevelListScene.Put(play.coinEffectPrefab, Resources.Load<ParticleSystem>("ParticleSystem").gameObject);
         var taps = Host.Spawn<TouchScreenEffects>("TouchScreenEffects");
-        Object.DestroyImmediate(taps.effectPrefab);
-        taps.effectPrefab = Resources.Load<GameObject>("TouchEffect");
+        taps.effectPrefab = LevelListScene.Put(taps.effectPrefab, Resources.Load<GameObject>("TouchEffect"));
         Host.Spawn<AdjustHearCountPerTouch>("heartsPerTap");
     }
 
@@ -26,8 +24,7 @@ static partial class HomeNewScene
     static StageUpgradeButton UpgradeButton(string name, StageController stage)
     {
         var button = Host.Spawn<StageUpgradeButton>(name);
-        Object.DestroyImmediate(button.stageController.gameObject);
-        button.stageController = stage;
+        button.stageController = LevelListScene.Put(button.stageController, stage);
         ChallengeListScene.Replace(button, "infoPrefab", Resources.Load<FadeUpAway>("FadeUpAway"));
         Badge(button);
         return button;

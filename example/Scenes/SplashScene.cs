@@ -17,10 +17,9 @@ static class SplashScene
     static GameObject TransitionHelper()
     {
         var helper = Host.Spawn<TransitionHelper>("TransitionHelper");
-        Object.DestroyImmediate(helper.transitionPrefab);
         var canvas = Host.Spawn<Canvas>("TransitionCanvas");
         Host.Spawn<RawImage>("RawImage", canvas.transform);
-        helper.transitionPrefab = canvas.gameObject;
+        helper.transitionPrefab = LevelListScene.Put(helper.transitionPrefab, canvas.gameObject);
         return helper.gameObject;
     }
 
