@@ -54,12 +54,18 @@ public class BottleShopItem : MonoBehaviour
 
     public void OnSelectButtonClick()
     {
-        OnBottleSelected?.Invoke(this);
+        if (OnBottleSelected != null)
+        {
+            OnBottleSelected(this);
+        }
     }
 
     public void OnCostButtonClick()
     {
-        OnVideoButtonClick?.Invoke(this);
+        if (OnVideoButtonClick != null)
+        {
+            OnVideoButtonClick(this);
+        }
     }
 
     public InkColorType GetColorType()

@@ -63,7 +63,13 @@ public class SceneSkinManager : MonoSingleton<SceneSkinManager>
             CPlayerPrefs.SetInt(PREF_KEY_SELECTED_SKIN, (int)skinType);
             CPlayerPrefs.Save();
         }
-        OnSkinBgChanged?.Invoke();
-        OnSkinColorChanged?.Invoke();
+        if (OnSkinBgChanged != null)
+        {
+            OnSkinBgChanged();
+        }
+        if (OnSkinColorChanged != null)
+        {
+            OnSkinColorChanged();
+        }
     }
 }

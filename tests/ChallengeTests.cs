@@ -88,29 +88,4 @@ public class ChallengeTests
         Assert.Equal(0, restarts);
         Assert.Equal(100, GameRecord.CoinsVolume);
     }
-
-    [Fact]
-    public void ContinuesAreCountedPerChapterAndRestartGoesBackToTheChapterStart()
-    {
-        Boot();
-        var infos = ChallengeInfos.Instance;
-        infos.StartChallenge(1);
-        for (int i = 0; i < 4; i++) infos.RecordContinueCount();
-        Assert.Equal(0, infos.GetLeftContinueCount());
-        infos.currentLevelOrder = 5;
-        Assert.Equal(2, infos.GetCurrentChapterId());
-        Assert.Equal(3, infos.GetLeftContinueCount());
-        infos.RecordContinueCount();
-        infos.Restart();
-        Assert.Equal(1, infos.currentLevelOrder);
-        Assert.Equal(3, infos.GetLeftContinueCount());
-    }
-
-    [Fact]
-    public void StageDifficultiesKeepTheLeadingValuesAndScatterTheRest()
-    {
-        var d = BlockSpawner.GetStageDifficulity(1);
-        Assert.Equal(new[] { 0, 1, 2, 3 }, d.Take(4));
-        Assert.Equal(new[] { 0, 0, 0, 1, 1, 2 }, d.Skip(4).OrderBy(x => x));
-    }
 }

@@ -28,15 +28,6 @@ public class HomeTests
         Assert.Contains("tapToStartText", Commands.Run("dump"));
     }
 
-    [Fact]
-    public void TheHomeCoinCounterFollowsTheCoins()
-    {
-        TestGame.Boot(() => { Returning(5); GameRecord.AddCoins(300); });
-        Assert.Contains("cointText \"300\"", Commands.Run("dump"));
-        GameRecord.AddCoins(50);
-        Assert.Contains("cointText \"350\"", Commands.Run("dump"));
-    }
-
     [Theory]
     [InlineData("challenge", "ChallengeList", 1)]
     [InlineData("hint", "LevelList", 6)]

@@ -5,25 +5,46 @@ namespace Dispatch
 {
     public class EventDispatcher
     {
-        // each listener with a call that hands it only the events of its type
-        private readonly Dictionary<string, List<(Delegate listener, Action<AppEvent> call)>> listeners =
-            new Dictionary<string, List<(Delegate, Action<AppEvent>)>>();
+        // a listener with a call that hands it only the events of its type
+        private class Listener
+        {
+            public Delegate listener;
+            public Action<AppEvent> call;
+        }
+
+        private readonly Dictionary<string, List<Listener>> listeners = new Dictionary<string, List<Listener>>();
 
         public void AddEventListener<T>(string name, Action<T> listener) where T : AppEvent
         {
-            if (!listeners.TryGetValue(name, out var list))
+            List<Listener> list;
+            if (!listeners.TryGetValue(name, out list))
             {
-                listeners[name] = list = new List<(Delegate, Action<AppEvent>)>();
+                list = new List<Listener>();
+                listeners[name] = list;
             }
-            list.Add((listener, e => { if (e is T t) listener(t); }));
+            Listener entry = new Listener();
+            entry.listener = listener;
+            entry.call = e =>
+            {
+                T evt = e as T;
+                if (evt != null)
+                {
+                    listener(evt);
+                }
+            };
+            list.Add(entry);
         }
 
         public void RemoveEventListener<T>(string name, Action<T> listener) where T : AppEvent
         {
-            if (listeners.TryGetValue(name, out var list))
+            List<Listener> list;
+            if (listeners.TryGetValue(name, out list))
             {
                 int index = list.FindIndex(l => l.listener.Equals(listener));
-                if (index >= 0) list.RemoveAt(index);
+                if (index >= 0)
+                {
+                    list.RemoveAt(index);
+                }
             }
         }
 
@@ -39,9 +60,13 @@ namespace Dispatch
 
         public void DispatchEvent<T>(T evt) where T : AppEvent
         {
-            if (listeners.TryGetValue(evt.name, out var list))
+            List<Listener> list;
+            if (listeners.TryGetValue(evt.name, out list))
             {
-                foreach (var l in list.ToArray()) l.call(evt);
+                foreach (Listener l in list.ToArray())
+                {
+                    l.call(evt);
+                }
             }
         }
     }
