@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using SimpleJSON;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
@@ -60,12 +59,13 @@ public class RewardTests
         int done = 0;
         Reg.EventDispatcher.AddEventListener<AppEvent>("close_add_coins_complete", e => done++);
         Time.timeScale = 0;
-        AddCoinsAnimation.AddCoins(120, Vector3.zero);
+        AddCoinsAnimation.AddCoins(300, Vector3.zero);
         Assert.Equal(0, Coins);
         Commands.Run("wait 2");
-        Assert.Equal(120, Coins);
+        Assert.Equal(300, Coins);
         Assert.Equal(1, done);
-        Assert.Contains("\"coins\":120", PlayerPrefs.GetString("game_record"));
+        Assert.Contains("\"coins\":300", PlayerPrefs.GetString("game_record"));
+        Assert.Null(GameObject.Find("coinImagePrefab(Clone)"));
     }
 
     [Fact]
@@ -265,16 +265,13 @@ public class RewardTests
         Assert.Empty(Object.FindObjectsOfType<Dialog>());
     }
 
-    // the finger scratches the card's eraser, as the EventSystem reports it, row by row over its middle
+    // the finger scratches the card row by row over its middle
     static void Scratch(string card)
     {
-        var eraser = GameObject.Find(card).GetComponentInChildren<EraserTexure>();
-        var c = (Vector2)eraser.image.transform.position;
-        if (eraser.isActiveAndEnabled) eraser.OnPointerDown(new PointerEventData(null) { position = c });
+        var c = GameObject.Find(card).transform.position;
         for (int x = -75; x <= 75; x += 50)
             for (int y = -75; y <= 75; y += 50)
                 Commands.Run($"press {c.x + x} {c.y + y}");
-        if (eraser.isActiveAndEnabled) eraser.OnPointerUp(new PointerEventData(null) { position = c + new Vector2(75, 75) });
         Commands.Run("wait 2");
     }
 

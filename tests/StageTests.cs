@@ -94,7 +94,8 @@ public class StageTests
         Commands.Run("tap StageItemUpgradedDialog.OnButtonClicked");
         Assert.Null(Open<StageGuideDialog>());
 
-        Object.Instantiate(Resources.Load<TapToStartGuide>("TapToStartGuide")).OnPointerClick(null);
+        Object.Instantiate(Resources.Load<TapToStartGuide>("TapToStartGuide"));
+        Commands.Run("press 500 500");
         var swipe = Object.Instantiate(Resources.Load<StageSwipeGuide>("Prefabs/StageSwipeGuide"));
         var hand = Object.Instantiate(Resources.Load<StageUpgradeGuide>("StageUpgradeGuide"));
         for (int i = 0; i < 10; i++) Commands.Run("press 500 500");

@@ -80,7 +80,8 @@ namespace DG.Tweening
         internal Sequence() => DOTween.active.Add(this);
 
         internal override bool Dead => items.Any(x => !x.t.done && x.t.Dead);
-        internal override void Step(float p) { foreach (var (at, t) in items) t.Goto(p - at); }
+        // at its end each tween completes, though float rounding may leave its own time just short of its end
+        internal override void Step(float p) { foreach (var (at, t) in items) if (p < duration) t.Goto(p - at); else t.Finish(); }
         internal override void Rewind() { foreach (var (_, t) in items) { t.done = false; t.loop = 0; t.Rewind(); } }
 
         Sequence Put(float at, Tween t)

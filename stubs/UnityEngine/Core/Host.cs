@@ -307,6 +307,7 @@ namespace UnityEngine
                 Input.Step();
                 var live = Live<Behaviour>().ToList();
                 foreach (var b in live) if (!b.started && Ok(b)) { b.started = true; Call(b, "Start"); }
+                EventSystems.EventSystem.Process();
                 foreach (var name in new[] { "FixedUpdate", "Update" })
                     foreach (var b in live) if (Ok(b)) Call(b, name);
                 RunCoroutines(false);
