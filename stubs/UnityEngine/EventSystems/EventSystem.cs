@@ -24,9 +24,10 @@ namespace UnityEngine.EventSystems
             {
                 pointer = new PointerEventData(current);
                 pointer.position = touch.position;
-                pressed = Handler<IPointerDownHandler>(Hit(touch.position));
+                GameObject hit = Hit(touch.position);
+                pressed = Handler<IPointerDownHandler>(hit);
                 if (pressed != null) Send<IPointerDownHandler>(pressed, delegate (IPointerDownHandler h) { h.OnPointerDown(pointer); });
-                else pressed = Handler<IPointerClickHandler>(Hit(touch.position));
+                else pressed = Handler<IPointerClickHandler>(hit);
             }
             else if (pressed != null)
             {
