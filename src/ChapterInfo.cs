@@ -83,7 +83,7 @@ public class ChapterInfo {
 			else
 			{
 				// 上一章节已通关但由于回档原因还未解锁
-				return (!GameRecord.GetChapterByLevel (startLevel - 1).IsPassed);
+				return startLevel > GameRecord.MaxAvailableLevel;
 			}
 		}
 	}

@@ -39,7 +39,7 @@ public class SceneNavigator
 			return;
 		}
 		SceneNavigator.mIsForward = forward;
-		SceneNavigator.mTargetLevel = targetLevel;
+		SceneNavigator.mTargetLevel = Math.Min(Math.Max(targetLevel, 1), GameRecord.MaxLevelCount); // outside the table: the nearest chapter
 		SceneNavigator.mIsChallenge = false;
 		if (isAnim)
 		{

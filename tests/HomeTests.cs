@@ -126,6 +126,17 @@ public class HomeTests
         Assert.EndsWith(" 2", GameObject.Find("challengeInfoText").GetComponent<Text>().text);
     }
 
+    // the level table holds the 60 levels after the tutorial that unlock the challenges
+    [Fact]
+    public void J04_EveryLevelWonShowsTheChallengeButtonWhichOpensTheList()
+    {
+        TestGame.Boot(() => Returning(GameRecord.MaxLevelCount));
+        Assert.True(Shown("challengeButton"));
+        Commands.Run("tap HomeController.OnChallengeClicked");
+        Commands.Run("wait 2");
+        Assert.Equal("ChallengeList", Scene);
+    }
+
     [Theory]
     [InlineData(12, false, false)]
     [InlineData(13, true, false)]

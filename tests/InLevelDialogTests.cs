@@ -78,7 +78,7 @@ public class InLevelDialogTests
 
     [Theory]
     [InlineData(7, "Level9", 8)]             // level 8 won, level 9 opened
-    [InlineData(26, "ChapterList", 26)]      // the last level: the chapter list, not won
+    [InlineData(66, "ChapterList", 66)]      // the last level: the chapter list, not won
     public void J40_SkipWinsTheLevelAndOpensTheNext(int passed, string scene, int maxPassed)
     {
         InLevel(passed);
