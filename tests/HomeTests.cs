@@ -153,17 +153,23 @@ public class HomeTests
         Assert.Equal("Level2", Scene);
     }
 
+    // the buttons the home scenes hold are tapped by name, the other handlers as their missing buttons would call them
     [Theory]
-    [InlineData("OnSettingsClicked", "Settings")]
-    [InlineData("OnChallengeClicked", "ChallengeList")]
-    [InlineData("OnInkButtonClicked", "ShopDialog")]
-    [InlineData("OnBottleShopClicked", "InkBottlesShopDialog")]
-    [InlineData("OnRemoveAdsClicked", "VIPDialog")]
-    public void J06_HomeButtonsOpenTheirPageOrDialog(string handler, string opened)
+    [InlineData("HomeController.OnSettingsClicked", "Settings")]
+    [InlineData("challengeButton", "ChallengeList")]
+    [InlineData("HomeController.OnInkButtonClicked", "ShopDialog")]
+    [InlineData("shopButton", "InkBottlesShopDialog")]
+    [InlineData("removeAdButton", "VIPDialog")]
+    public void J06_HomeButtonsOpenTheirPageOrDialog(string tap, string opened)
     {
-        TestGame.Boot();
-        Commands.Run("tap HomeController." + handler);
-        Commands.Run("wait 1");
-        Assert.Contains(opened, Dialogs.Append(Scene));
+        foreach (var home in new[] { "HomeNew", "Home" })
+        {
+            TestGame.Boot(() => Returning(66));
+            SceneManager.LoadScene(home);
+            Commands.Run("wait 1");
+            Assert.Equal("", Commands.Run("tap " + tap));
+            Commands.Run("wait 1");
+            Assert.Contains(opened, Dialogs.Append(Scene));
+        }
     }
 }

@@ -85,14 +85,18 @@ public class StageTests
     [Fact]
     public void J34_TheGuideStepsDispatchTheirEvents()
     {
-        Boot(50, null, "stage_guide_item_upgrade_finished", "stage_guide_1_finished", "stage_guide_2_finished");
+        Boot(0, null, "stage_guide_item_upgrade_finished", "stage_guide_1_finished", "stage_guide_2_finished");
         var stage = Open<StageController>();
         DialogUtil.ShowDialogWithContext("StageGuideDialog", new StageGuideDialogContext(StageGuideType.ItemUpgrade, stage));
         for (int i = 0; i < 5; i++) Commands.Run("tap StageUpgradeButton#3.OnUpgradeItemClicked");
         Assert.Equal(5, PlayerPrefs.GetInt("stage_item_level"));
-        Assert.Equal(0, GameRecord.CoinsVolume);
         Commands.Run("tap StageItemUpgradedDialog.OnButtonClicked");
         Assert.Null(Open<StageGuideDialog>());
+        // the stage's own item button follows the guide: the next purchase shows and costs its real price
+        Assert.Equal("175", Text("itemUpgradeButton/infoText"));
+        GameRecord.AddCoins(175);
+        Commands.Run("tap StageUpgradeButton.OnUpgradeItemClicked");
+        Assert.Equal(0, GameRecord.CoinsVolume);
 
         Object.Instantiate(Resources.Load<TapToStartGuide>("TapToStartGuide")).OnPointerClick(null);
         var swipe = Object.Instantiate(Resources.Load<StageSwipeGuide>("Prefabs/StageSwipeGuide"));

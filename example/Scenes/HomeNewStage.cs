@@ -1,17 +1,16 @@
 using System.Reflection;
 using UnityEngine;
 
-// HomeNew's stickman stage: the stage, its item and stickman upgrade buttons (their content set as the stage's
-// controller sets it at load), the boost and play buttons, the tap layer and the camera it maps taps with.
+// HomeNew's stickman stage: the stage with its item and stickman upgrade buttons, the boost and play buttons,
+// the tap layer and the camera it maps taps with.
 static partial class HomeNewScene
 {
     static partial void AddStage()
     {
         Host.Spawn<Camera>("Main Camera").tag = "MainCamera";
         var stage = Host.Spawn<StageController>("StageController");
-        var upgrades = StickUpgradeManager.Instance;
-        UpgradeButton("itemUpgradeButton", stage).SetContent(upgrades.GetCurrentUpgradeItem(), StageUpgradeButtonType.ItemUpgrade);
-        UpgradeButton("stickmanUpgradeButton", stage).SetContent(upgrades.GetCurrentStickmanUpgradeItem(), StageUpgradeButtonType.StickmanUpgrade);
+        UpgradeButton("itemUpgradeButton", stage);
+        UpgradeButton("stickmanUpgradeButton", stage);
         Badge(Host.Spawn<BoosterButton>("BoosterButton"));
         var play = Host.Spawn<PlayButton>("PlayButton");
         play.coinEffectPrefab = LevelListScene.Put(play.coinEffectPrefab, Resources.Load<ParticleSystem>("ParticleSystem").gameObject);
@@ -20,14 +19,14 @@ static partial class HomeNewScene
         Host.Spawn<AdjustHearCountPerTouch>("heartsPerTap");
     }
 
-    // the "+x/s" text that floats up on a purchase is a prefab of its own
-    static StageUpgradeButton UpgradeButton(string name, StageController stage)
+    // an upgrade button the stage holds by the button's name; the "+x/s" text that floats up on a purchase is a prefab of its own
+    static void UpgradeButton(string name, StageController stage)
     {
         var button = Host.Spawn<StageUpgradeButton>(name);
         button.stageController = LevelListScene.Put(button.stageController, stage);
         ChallengeListScene.Replace(button, "infoPrefab", Resources.Load<FadeUpAway>("FadeUpAway"));
         Badge(button);
-        return button;
+        ChallengeListScene.Replace(stage, name, button);
     }
 
     // the count sits on its badge, shown and hidden with it

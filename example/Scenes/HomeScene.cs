@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// Scene Home: the home page's controller; its coin counter carries CoinSetter.
+// Scene Home: the home page's controller with its buttons wired; its coin counter carries CoinSetter.
 static class HomeScene
 {
     [Scene("Home")]
@@ -11,6 +11,9 @@ static class HomeScene
     {
         var home = Host.Spawn<HomeController>("HomeController");
         home.transform.Find("cointText").gameObject.AddComponent<CoinSetter>();
+        SettingsScene.Wire(home, "challengeButton", home.OnChallengeClicked);
+        SettingsScene.Wire(home, "shopButton", home.OnBottleShopClicked);
+        SettingsScene.Wire(home, "removeAdButton", home.OnRemoveAdsClicked);
         return home;
     }
 }

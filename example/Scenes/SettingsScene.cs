@@ -25,7 +25,7 @@ static class SettingsScene
     }
 
     // the button of that name under the owner calls the handler, as wired in the scene
-    static Button Wire(Component owner, string name, UnityEngine.Events.UnityAction handler)
+    internal static Button Wire(Component owner, string name, UnityEngine.Events.UnityAction handler)
     {
         var button = owner.transform.Find(name).GetComponent<Button>();
         button.onClick.AddListener(handler);
