@@ -366,6 +366,7 @@ public class RewardTests
     public void J32_WelcomeBackOffersFansClaimedOrDoubledByVideo()
     {
         Boot(prefs: () => { CPlayerPrefs.SetBool("welcome_back_first_time", false); Away(1200); });
+        Away(1200); // again just before the dialog reads the clock: the boot may cross a second
         float fans = 1200 * StickUpgradeManager.Instance.GetHeartCountPerTap() / 10;
         Assert.True(WelcomeBackStageDialog.ShowDialog(HomeController.Instance));
         Commands.Run("wait 3");
