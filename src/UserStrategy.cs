@@ -104,9 +104,10 @@ public class UserStrategy
         public static void VisitCommunity()
         {
             int time = Utils.TimeUtil.GetCurentUnixTimeStamp();
+            bool isNewDay = PlayerPrefs.HasKey(PREF_KEY_VISIT_COMMUNITY_TIME) && Utils.TimeUtil.IsLater(time, PlayerPrefs.GetInt(PREF_KEY_VISIT_COMMUNITY_TIME));
             PlayerPrefs.SetInt(PREF_KEY_VISIT_COMMUNITY_TIME, time);
 
-            int count = PlayerPrefs.GetInt(PREF_KEY_VISIT_COMMUNITY_COUNT, 0);
+            int count = isNewDay ? 0 : PlayerPrefs.GetInt(PREF_KEY_VISIT_COMMUNITY_COUNT, 0);
             PlayerPrefs.SetInt(PREF_KEY_VISIT_COMMUNITY_COUNT, count + 1);
             PlayerPrefs.Save();
         }
@@ -571,7 +572,7 @@ public class UserStrategy
                 int levelStarNum = GameRecord.StarInfo.GetLevelStar(i);
                 if (levelStarNum > 0 && levelStarNum < 3)
                 {
-                    if(!isContainCurLevel)
+                    if(!isContainCurLevel || GameRecord.CurrentLevel != i)
                     {
                         if (!(starCount == 3 && GameRecord.CurrentLevel == i))
                         {
