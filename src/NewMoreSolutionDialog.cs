@@ -73,6 +73,8 @@ public class NewMoreSolutionDialog : Dialog<NewMoreSolutionDialogContext> {
         Reg.EventDispatcher.RemoveEventListener<AppEvent>("hintVideoLoaded", OnHintVideoLoaded);
         Reg.EventDispatcher.RemoveEventListener<AppEvent>("hintVideoClosed", OnHintVideoClosed);
         Reg.EventDispatcher.RemoveEventListener<AppEvent>("shop_dialog_closed", OnShopDialogClosed);
+
+        StopVideoButtonAnim(videoButton);
     }
 
     private void Update() {
@@ -216,7 +218,7 @@ public class NewMoreSolutionDialog : Dialog<NewMoreSolutionDialogContext> {
     }
 
     public void OnShopDialogClosed(AppEvent eve) {
-        isCancled = false;
+        isCancled = dialogContext.Style == 1;
 
         if(countDownTime < MaxCountDownTime) {
             // 恢复倒计时

@@ -192,6 +192,11 @@ public class InLevelDialogTests
         Commands.Run("wait 8");
         Assert.Equal(open, Open<NewMoreSolutionDialog>());
         Assert.False(win.ShowGameCenter);
+        if (!open) return;
+        Commands.Run("tap NewMoreSolutionDialog.OnUseCoinButtonClicked");  // too few coins: the shop, closed again
+        Commands.Run("tap ShopDialog.OnCloseClicked");
+        Commands.Run("wait 9");
+        Assert.True(Open<NewMoreSolutionDialog>());
     }
 
     [Fact]
@@ -224,6 +229,15 @@ public class InLevelDialogTests
         Commands.Run("wait 1");
         Assert.Equal((left, stays, stays), (GameRecord.CoinsVolume, Open<WatchPlayBackDialog>(), Open<ShopDialog>()));
         Assert.Equal(stays ? null : WatchCommunityEventType.GoToCommunity, watched);
+    }
+
+    [Fact]
+    public void CommunityVisitsCountAgainOnANewDay()
+    {
+        TestGame.Boot(() => { PlayerPrefs.SetInt("us_visit_community_count", 3); PlayerPrefs.SetInt("us_visit_community_time", Utils.TimeUtil.GetCurentUnixTimeStamp() - 86400); });
+        Assert.Equal(3, UserStrategy.GetRemainingVisitCommunityCount());
+        UserStrategy.VisitCommunity();
+        Assert.Equal(2, UserStrategy.GetRemainingVisitCommunityCount());
     }
 
     [Fact]
