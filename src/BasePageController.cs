@@ -32,7 +32,7 @@ public class BasePageController : MonoBehaviour
         {
             return;
         }
-        Vector2 pos = obj.transform.position;
+        Vector3 pos = obj.transform.position;
         pos.x -= offset;
         obj.transform.position = pos;
         obj.transform.DOMoveX(pos.x + offset, TransitionHelper.PageTransitionDuration);

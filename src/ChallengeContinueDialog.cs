@@ -129,6 +129,8 @@ public class ChallengeContinueDialog : Dialog<ChallengeClearDialogContext> {
 		
 		// shop
 		Reg.EventDispatcher.RemoveEventListener<AppEvent>("shop_dialog_closed", OnShopDialogClosed);
+
+		StopVideoButtonAnim(watchVideoBtn);
 	}
 
 	public override bool Closable() {
@@ -172,8 +174,6 @@ public class ChallengeContinueDialog : Dialog<ChallengeClearDialogContext> {
 		if(isClickVideoBtn) {
 			return;
 		}
-
-		ChallengeInfos.Instance.RecordContinueCount();
 		
 		isClickVideoBtn = true;
 		SoundHelper.Button();
@@ -196,6 +196,7 @@ public class ChallengeContinueDialog : Dialog<ChallengeClearDialogContext> {
 	private void OnVideoClosed(AppEvent evt) {
 		if(isRewarded) {
 			isRewarded = false;
+			ChallengeInfos.Instance.RecordContinueCount();
 			watchVideoBtn.gameObject.SetActive(false);
 			Close();
 			Reg.EventDispatcher.DispatchEvent("restart_game");

@@ -5,6 +5,8 @@ using UnityEngine;
 
 public class DownloadManager
 {
+    static readonly HttpClient client = new HttpClient();
+
     public static string GetLocalFile(string url)
     {
         return Path.Combine(Application.persistentDataPath, Path.GetFileName(new Uri(url).LocalPath));
@@ -21,7 +23,7 @@ public class DownloadManager
 
         PlatformUtils.ReportEvent(FloatVideoAd.CATE, FloatVideoAd.ACT_DOWNLOAD_VIDEO, string.Empty);
 
-        new HttpClient().GetByteArrayAsync(url).ContinueWith(task => {
+        client.GetByteArrayAsync(url).ContinueWith(task => {
             if (task.IsCompletedSuccessfully) {
                 File.WriteAllBytes(localFile, task.Result);
                 onCompleted(true);

@@ -166,10 +166,11 @@ public class SettingLogin : MonoBehaviour
 			using (WWW www = new WWW(user.profilePhoto))
 			{
 				yield return www;
-				if (www.texture != null)
+				Texture2D texture = www.texture;
+				if (texture != null)
 					// Set sprite according this texture.
-					this.photo.sprite = Sprite.Create(www.texture,
-					                                  new Rect(0, 0, www.texture.width, www.texture.height),
+					this.photo.sprite = Sprite.Create(texture,
+					                                  new Rect(0, 0, texture.width, texture.height),
 					                                  new Vector2(0, 0));
 
 				//Set the flag false to avoid replay the wwww request often

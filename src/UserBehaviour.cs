@@ -245,10 +245,14 @@ public class UserBehaviour
             currentConsumedInk = 0;
             retryCount = 0;
             retryCountForShowHint = 0;
+            retryCountForInterstialAd = 0;
+            retryCountForHintAd = 0;
+            retryCountForDoubleAd = 0;
             failCount = 0;
             useHintCount = 0;
             passCount = 0;
             passTotalInk = 0;
+            curLevelRetryIntervalForShowHint = GetShowHintInterval(GameRecord.GetDisplayLevel(level));
         }
         currentLevel = level;
         useHintCount++;
