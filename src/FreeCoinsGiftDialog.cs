@@ -130,6 +130,7 @@ public class FreeCoinsGiftDialog : Dialog
     {
         if (isRewarded)
         {
+            isRewarded = false;
             AddCoinsAnimation.AddCoins(rewardCoins, videoCoinImage.rectTransform.position, true);
         }
         UpdateVideoCoinButton();

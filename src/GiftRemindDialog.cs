@@ -215,6 +215,10 @@ public class GiftRemindDialog : Dialog<GiftRemindDialogContext>
 	{
 		if ((dialogContext.Type == GiftType.Coin_100 ||
 		    dialogContext.Type == GiftType.Coin_50 ||
+		    dialogContext.Type == GiftType.Coin_150 ||
+		    dialogContext.Type == GiftType.Coin_250 ||
+		    dialogContext.Type == GiftType.Coin_300 ||
+		    dialogContext.Type == GiftType.Coin_500 ||
 		    dialogContext.Type == GiftType.Coin_200) && !dialogContext.IsFromNotify)
 			{
 				AddCoinsAnimation.AddCoins(dialogContext.TypeValue, image.transform.position, true);
@@ -236,6 +240,10 @@ public class GiftRemindDialog : Dialog<GiftRemindDialogContext>
 	{
 		if (dialogContext.Type == GiftType.Coin_100 ||
 		    dialogContext.Type == GiftType.Coin_50 ||
+		    dialogContext.Type == GiftType.Coin_150 ||
+		    dialogContext.Type == GiftType.Coin_250 ||
+		    dialogContext.Type == GiftType.Coin_300 ||
+		    dialogContext.Type == GiftType.Coin_500 ||
 		    dialogContext.Type == GiftType.Coin_200)
 		{
 			AddCoinsAnimation.AddCoins(dialogContext.TypeValue, image.transform.position, true);

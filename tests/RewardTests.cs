@@ -98,6 +98,9 @@ public class RewardTests
 
         Tap("FreeCoinsGiftDialog.OnVideoClicked");
         Assert.Equal(free + 200, Coins);
+        AppHintRewardAd.FreeCoins.OnVideoClosed();   // the next video closed before its end
+        Commands.Run("wait 2");
+        Assert.Equal(free + 200, Coins);
         Tap("FreeCoinsGiftDialog.OnBuyCoinsClick", 0.1f);
         Assert.NotNull(Open<ShopDialog>());
         Assert.Null(Open<FreeCoinsGiftDialog>());
@@ -119,6 +122,10 @@ public class RewardTests
         Assert.Equal(300, Coins);
         Assert.Equal(1, closedDialog);
         Assert.Null(Open<GiftRemindDialog>());
+
+        Show("GiftRemindDialog", new GiftRemindDialogContext(GiftType.Coin_250, 250, false, false));
+        Tap("GiftRemindDialog.OnPositiveButtonClick");
+        Assert.Equal(550, Coins);
     }
 
     [Fact]
