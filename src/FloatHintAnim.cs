@@ -65,7 +65,10 @@ public class FloatHintAnim : MonoBehaviour
             {
                 countDownImage.fillAmount = 0f;
                 countDownActive = false;
-                StopAnim();
+                if (!isClickVideoBtn)
+                {
+                    StopAnim();
+                }
             }
         }
     }
@@ -111,6 +114,10 @@ public class FloatHintAnim : MonoBehaviour
             particleStar.SetActive(false);
             Destroy(particleStar);
             StartCountDown();
+        });
+        sequence.OnKill(() =>
+        {
+            Destroy(particleStar);
         });
         sequence.SetUpdate(true);
     }
