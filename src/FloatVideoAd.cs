@@ -142,6 +142,10 @@ public class FloatVideoAd : MonoBehaviour
     {
         videoPlayer.prepareCompleted -= OnVideoPrepared;
         videoPlayer.loopPointReached -= OnEndReached;
+        if (isLoadedVideoOnPlayer)
+        {
+            videoPlayer.targetTexture.Release();
+        }
     }
 
     void OnDownloadCompleted(bool isDownload)

@@ -26,6 +26,7 @@ public class GuideVideoDialog : Dialog
 	{
 		videoPlayer.prepareCompleted -= OnVideoPrepared;
 		videoPlayer.loopPointReached -= OnEndReached;
+		videoPlayer.targetTexture.Release();
 	}
 
 	public override void Show()
@@ -52,6 +53,7 @@ public class GuideVideoDialog : Dialog
 	private void PausePlaying()
 	{
 		videoPlayer.Pause();
+		bgAudio.Pause();
 	}
 
 	public void OnCloseClicked()

@@ -72,6 +72,7 @@ public class VideoPlayerDialog : Dialog<VideoPlayerContext>
 	{
 		this.videoPlayer.prepareCompleted -= OnVideoPrepared;
 		this.videoPlayer.loopPointReached -= OnEndReached;
+		this.videoPlayer.targetTexture.Release();
 	}
 
 

@@ -127,6 +127,21 @@ public class InLevelDialogTests
         Commands.Run("tap clickArea");
         Commands.Run("wait 1");
         Assert.Equal((1, true, false), (hints, PlayerPrefs.HasKey("last_watch_video_ad_time"), Open<FloatHintAnim>()));
+
+        // a video that outlasts the countdown still gives its hint
+        var ad = AppHintRewardAd.TopHint;
+        Action rewarded = ad.OnVideoRewarded, closed = ad.OnVideoClosed;
+        ad.OnVideoRewarded = ad.OnVideoClosed = null;
+        anim = Host.Spawn<FloatHintAnim>("FloatHintAnim");
+        Commands.Run("wait 0.1");
+        anim.StartAnim(false);
+        Commands.Run("wait 2");
+        Commands.Run("tap clickArea");
+        Commands.Run("wait 12");
+        rewarded();
+        closed();
+        Commands.Run("wait 1");
+        Assert.Equal((2, false), (hints, Open<FloatHintAnim>()));
     }
 
     [Fact]
@@ -332,6 +347,7 @@ public class InLevelDialogTests
         Assert.Contains("timeText \"00:09 / 00:10\"", Commands.Run("dump"));
         Commands.Run("wait 1");
         Assert.False(Open<VideoPlayerDialog>());
+        Assert.False(video.targetTexture.IsCreated());
     }
 
     [Theory]
@@ -346,6 +362,7 @@ public class InLevelDialogTests
         Assert.True(GameObject.Find("bgAudio").GetComponent<AudioSource>().isPlaying);
         Commands.Run("tap GuideVideoDialog.OnPlayClicked");
         Assert.False(Object.FindObjectOfType<UnityEngine.Video.VideoPlayer>().isPlaying);
+        Assert.False(GameObject.Find("bgAudio").GetComponent<AudioSource>().isPlaying);
         Commands.Run("tap GuideVideoDialog.OnPlayClicked");
         Commands.Run("wait " + seconds);
         if (button != null) Commands.Run("tap GuideVideoDialog." + button);

@@ -35,6 +35,9 @@ namespace UnityEngine
 
     public class RenderTexture : Texture
     {
+        bool created = true;
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        public bool IsCreated() => created;
+        public void Release() => created = false;
     }
 }
