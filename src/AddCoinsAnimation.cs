@@ -57,6 +57,7 @@ public class AddCoinsAnimation : MonoBehaviour {
             GameRecord.AddCoins(coins);
             SoundHelper.Collect();
             Reg.EventDispatcher.DispatchEvent("close_add_coins_complete");
+            Destroy(gameObject);
         });
         sequence1.SetUpdate(true);
     }

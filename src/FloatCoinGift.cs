@@ -30,6 +30,9 @@ public class FloatCoinGift : MonoBehaviour {
             countDownText.text = CPlayerPrefs.GetFreeCoinsClockTimeLeft();
         } else {
             countDownText.gameObject.SetActive(false);
+            if (sequence != null && !sequence.IsPlaying()) {
+                StartShakeAnim();
+            }
         }
     }
 
