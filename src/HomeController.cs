@@ -31,6 +31,7 @@ public class HomeController : BasePageController
     private static bool launchingGame = true;
 
     private Sequence redDotAnim;
+    private Sequence tapButtonAnim;
 
     void Start()
     {
@@ -308,7 +309,9 @@ public class HomeController : BasePageController
 
     private void PlayTapButtonAnim()
     {
+        tapButtonAnim.Kill();
         Sequence lhSeg = DOTween.Sequence();
+        tapButtonAnim = lhSeg;
         lhSeg.Append(tapToStartText.DOFade(0.0f, 1.2f));
         lhSeg.AppendInterval(0.2f);
         lhSeg.Append(tapToStartText.DOFade(1f, 1.2f));
@@ -321,6 +324,7 @@ public class HomeController : BasePageController
     {
         Instance = null;
         StopRedDotAnim();
+        tapButtonAnim.Kill();
         Reg.EventDispatcher.RemoveEventListener<AppEvent>("start_game", OnStartGame);
     }
 }

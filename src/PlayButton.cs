@@ -60,7 +60,10 @@ public class PlayButton : MonoBehaviour {
         {
             coinEffect = GameObject.Instantiate(coinEffectPrefab, transform).GetComponent<ParticleSystem>();
         }
-        coinEffect.Play();
+        if (coinEffect != null)
+        {
+            coinEffect.Play();
+        }
     }
 
     void HideAnim()

@@ -22,6 +22,8 @@ public class StageGuide : MonoBehaviour {
 
     Sequence sequence;
 
+    Sequence maskSequence;
+
 	void Start () {
         initY = handImage.rectTransform.anchoredPosition.y;
 	}
@@ -43,6 +45,7 @@ public class StageGuide : MonoBehaviour {
         seq.Append(bgMaskTransform.DOScale(1.0f, scaleTime).SetEase(Ease.OutBack));
         seq.SetLoops(-1);
         seq.SetUpdate(true);
+        maskSequence = seq;
 
         initY = handImage.rectTransform.anchoredPosition.y;
         sequence = DOTween.Sequence();
@@ -64,6 +67,7 @@ public class StageGuide : MonoBehaviour {
         if (sequence != null)
         {
             sequence.Kill();
+            maskSequence.Kill();
             gameObject.SetActive(false);
             sequence = null;
         }

@@ -9,7 +9,7 @@ public class StageItemUpgradedDialogContext:DialogContext
     public Sprite imageSprite;
 
     public Action onButtonClick;
-    public float Scale;
+    public float Scale = 1f;
     public String title;
     public String name;
 

@@ -248,7 +248,10 @@ public class StageUpgradeButton : MonoBehaviour
          
                 if (upgraded)
                 {
-                    progressImage.fillAmount = 1.0f;
+                    if (progressImage != null)
+                    {
+                        progressImage.fillAmount = 1.0f;
+                    }
                     Timer.Schedule(0.1f, () => { SetContent(nextItem, type,mIsFromGuide); }, this);
                 }
                 else
@@ -332,6 +335,7 @@ public class StageUpgradeButton : MonoBehaviour
         if (bouncingAnim != null)
         {
             bouncingAnim.Kill(false);
+            bouncingAnim = null;
         }
     }
 

@@ -86,6 +86,7 @@ public class StageUpgradeMsg : MonoBehaviour
 
     public void OnOkButtonClick()
     {
+        okButton.interactable = false;
         background.DOFade(0f, 0.2f).OnComplete(() =>
         {
             gameObject.SetActive(false);

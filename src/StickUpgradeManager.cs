@@ -11,8 +11,8 @@ public class StickUpgradeManager : MonoSingleton<StickUpgradeManager>
     // 引导中这次数之前的购买免费
     int itemFreeUntil;
     int stickFreeUntil;
-    // 最近取出的一项：引导开始前按钮已取的这一项也免费
-    UpgradeItem lastItem;
+    // 最近取出的道具项和小人项：引导开始前按钮已取的这一项也免费
+    UpgradeItem[] lastItems = new UpgradeItem[2];
 
     StickUpgradeConfig Config
     {
@@ -94,9 +94,9 @@ public class StickUpgradeManager : MonoSingleton<StickUpgradeManager>
         StickUpgradeItem it = ItemAt(stick, purchases);
         if (it == null)
         {
-            return lastItem = null;
+            return lastItems[stick ? 1 : 0] = null;
         }
-        return lastItem = new UpgradeItem { UpgradeType = it.type, Name = it.name, NextItemLevel = it.level, UnlockCoins = Cost(stick, purchases), UnlockProgress = it.unlock_progress };
+        return lastItems[stick ? 1 : 0] = new UpgradeItem { UpgradeType = it.type, Name = it.name, NextItemLevel = it.level, UnlockCoins = Cost(stick, purchases), UnlockProgress = it.unlock_progress };
     }
 
     // 现有金币和关卡进度能连续买几次
@@ -132,13 +132,13 @@ public class StickUpgradeManager : MonoSingleton<StickUpgradeManager>
     public void StartItemUpgradeGuide(int count)
     {
         itemFreeUntil = Purchases(false) + count;
-        if (lastItem != null) lastItem.UnlockCoins = 0;
+        if (lastItems[0] != null) lastItems[0].UnlockCoins = 0;
     }
 
     public void StartStickUpgradeGuide(int count)
     {
         stickFreeUntil = Purchases(true) + count;
-        if (lastItem != null) lastItem.UnlockCoins = 0;
+        if (lastItems[1] != null) lastItems[1].UnlockCoins = 0;
     }
 
     // 买一次；够次数升级时返回true

@@ -61,7 +61,6 @@ public class StickmanGuideDialog : Dialog
             base.Close();
         });
         sequence.SetUpdate(true);
-        base.Close();
     }
 
     private void OnDestroy()

@@ -27,6 +27,7 @@ public class StickmanTip : Dialog
 
     private Coroutine coroutine;
     private Sequence buttonSequence;
+    private bool isClosing;
 
     public static StickmanTip ShowTip(string tip, Action dismissCallback = null)
     {
@@ -126,6 +127,11 @@ public class StickmanTip : Dialog
 
     public override void Close()
     {
+        if (isClosing)
+        {
+            return;
+        }
+        isClosing = true;
         var sequence = DOTween.Sequence();
         sequence.Append(panel.DOFade(0f, 0.4f));
         sequence.Join(viewRectTransform.DOAnchorPosX(viewRectTransform.anchoredPosition.x + 1400, 0.4f));

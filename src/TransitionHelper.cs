@@ -80,12 +80,13 @@ public class TransitionHelper : MonoBehaviour {
     public IEnumerator GetScreenshotAndGo(string sceneName, bool forward) {
         yield return new WaitForEndOfFrame();
         var texture = GetScreenshot();
-        SceneManager.LoadSceneAsync(sceneName);
+        var operation = SceneManager.LoadSceneAsync(sceneName);
         var transitionObject = Instantiate(transitionPrefab);
         transitionObject.name = "InternalTransitionObject";
         DontDestroyOnLoad(transitionObject);
         var rawImage = transitionObject.transform.Find("RawImage").GetComponent<RawImage>();
         rawImage.texture = texture;
+        StartCoroutine(FadeOut(transitionObject, rawImage, operation));
     }
 
     public bool IsTransitionAnimating() {

@@ -84,6 +84,10 @@ public class HomeTests
         Commands.Run("wait 1");
         Assert.Equal("Settings", Scene);
         Assert.False(TransitionHelper.Instance.IsTransitionAnimating());
+        TransitionHelper.Instance.StartCoroutine(TransitionHelper.Instance.GetScreenshotAndGo("HomeNew", true));
+        Commands.Run("wait 1");
+        Assert.Equal("HomeNew", Scene);
+        Assert.False(TransitionHelper.Instance.IsTransitionAnimating());
     }
 
     [Fact]

@@ -295,6 +295,8 @@ public class InLevelDialogTests
         Assert.DoesNotContain("\"Draw a line\"", Commands.Run("dump"));
         Commands.Run("wait 2");
         Assert.Contains("tipText \"Draw a line\"", Commands.Run("dump"));
+        // a second close in the same frame (a second finger) dismisses once
+        Object.FindObjectOfType<StickmanTip>().Close();
         Commands.Run("tap closeBtn");
         Commands.Run("wait 1");
         Assert.Equal((1, 1f, false), (calls, Time.timeScale, Open<Dialog>()));

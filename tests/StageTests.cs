@@ -49,6 +49,10 @@ public class StageTests
         Commands.Run("tap PlayGameGuideDialog.OnPlayButtonClicked");
         Commands.Run("wait 2");
         Assert.Equal(GameRecord.GetLevelName(1), SceneManager.GetActiveScene().name);
+
+        // a picture given without a scale keeps its size
+        var shown = (StageItemUpgradedDialog)DialogUtil.ShowDialogWithContext("StageItemUpgradedDialog", new StageItemUpgradedDialogContext(null, Sprite.Create(null, default, default), "REWARD", "RARE", null));
+        Assert.Equal(100, shown.image.rectTransform.sizeDelta.x);
     }
 
     [Fact]
@@ -97,6 +101,11 @@ public class StageTests
         GameRecord.AddCoins(175);
         Commands.Run("tap StageUpgradeButton.OnUpgradeItemClicked");
         Assert.Equal(0, GameRecord.CoinsVolume);
+        // an item guide started after the stage's buttons refreshed (the stickman fetched last) frees the item button's purchase
+        Reg.OnRefreshUpgradeButton.Invoke();
+        StickUpgradeManager.Instance.StartItemUpgradeGuide(1);
+        Commands.Run("tap StageUpgradeButton.OnUpgradeItemClicked");
+        Assert.Equal(7, PlayerPrefs.GetInt("stage_item_level"));
 
         Object.Instantiate(Resources.Load<TapToStartGuide>("TapToStartGuide"));
         Commands.Run("press 500 500");
@@ -107,6 +116,11 @@ public class StageTests
         Commands.Run("wait 9");
         Assert.Equal(new[] { "stage_guide_item_upgrade_finished", "stage_guide_1_finished", "stage_guide_2_finished" }, events);
         Assert.True(hand == null);
+        var guide = Object.Instantiate(Resources.Load<StageGuide>("StageGuide"));
+        guide.StarAnim();
+        guide.StopAnim();
+        Commands.Run("wait 1");
+        Assert.Equal(1, guide.transform.Find("bgMaskTransform").localScale.x);
 
         DialogUtil.ShowDialogWithContext("StageGuideDialog", new StageGuideDialogContext(StageGuideType.Play, stage));
         Commands.Run("tap playButton");
