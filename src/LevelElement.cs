@@ -164,6 +164,7 @@ public class LevelElement : MonoBehaviour
 		}
 		else if (File.Exists(path))
 		{
+			screenshotImage.gameObject.SetActive(true);
 			var tex = Utils.ImageUtil.LoadImageFromFile(path);
 			screenshotImage.texture = tex;
 			LevelImageCache.Instance.CacheImage(path, tex);

@@ -73,6 +73,12 @@ public class LevelElementSmall : MonoBehaviour
 		    star2.gameObject.SetActive(false);
 		    star3.gameObject.SetActive(false);
 	    }
+	    else
+	    {
+		    star1.gameObject.SetActive(true);
+		    star2.gameObject.SetActive(true);
+		    star3.gameObject.SetActive(true);
+	    }
 	    
 		setScreenshotImg();
 	}
@@ -141,6 +147,7 @@ public class LevelElementSmall : MonoBehaviour
 		}
 		else if (File.Exists(path))
 		{
+			screenshotImage.gameObject.SetActive(true);
 			var tex = Utils.ImageUtil.LoadImageFromFile(path);
 			screenshotImage.texture = tex;
 			LevelImageCache.Instance.CacheImage(path, tex);

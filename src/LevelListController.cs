@@ -301,7 +301,7 @@ public class LevelListController : BasePageController {
             RecycleCell(i);
         }
 
-        for(int i = maxCellIndex; i >= this.minCellIndex && i < this.maxCellIndex; ++i) {
+        for(int i = Mathf.Max(maxCellIndex, this.minCellIndex); i < this.maxCellIndex; ++i) {
             RecycleCell(i);
         }
 

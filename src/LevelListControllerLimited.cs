@@ -263,7 +263,7 @@ public class LevelListControllerLimited : BasePageController {
             RecycleCell(i);
         }
 
-        for(int i = maxCellIndex; i >= this.minCellIndex && i < this.maxCellIndex; ++i) {
+        for(int i = Mathf.Max(maxCellIndex, this.minCellIndex); i < this.maxCellIndex; ++i) {
             RecycleCell(i);
         }
 
