@@ -35,7 +35,9 @@ public class SceneSkinBgObserver : MonoBehaviour
               SceneSkinManager.Instance.CurrentSkinType == SceneSkinType.Candy)
             {
                 GameObject obj = Resources.Load<GameObject>("Prefabs/Background");
-                GameObject bgObj = Instantiate(obj, gameObject.transform);
+                Transform oldBg = gameObject.transform.Find("Background(Clone)");
+                GameObject bgObj = oldBg != null ? oldBg.gameObject : Instantiate(obj, gameObject.transform);
+                bgObj.SetActive(true);
                 SpriteRenderer spriteBg = bgObj.GetComponent<SpriteRenderer>();
                 spriteBg.sortingOrder = 10; // 渲染层级，大于0
                 spriteBg.drawMode = SpriteDrawMode.Sliced;

@@ -249,4 +249,17 @@ public class LevelPartsTests
             Object.FindObjectsOfType<SceneSkinColorObserver>().Select(o => o.name + " " + o.ColorType).OrderBy(s => s));
         Assert.Equal(Color.white, shape.settings.fillColor);
     }
+
+    [Fact]
+    public void J44_SceneSkinBackgroundKeepsOneBackgroundAcrossSkinChanges()
+    {
+        InLevel();
+        var bg = Host.Spawn<SceneSkinBgObserver>("Background");
+        bg.gameObject.AddComponent<SpriteRenderer>();
+        Commands.Run("wait 0.1");
+        SceneSkinManager.Instance.SelectSkin(SceneSkinType.Sky, true);
+        SceneSkinManager.Instance.SelectSkin(SceneSkinType.Candy, true);
+        Assert.Equal(1, bg.transform.childCount);
+        Assert.Equal("bg_candy", bg.transform.GetChild(0).GetComponent<SpriteRenderer>().sprite.name);
+    }
 }
