@@ -24,7 +24,7 @@ public class BallEffectContainer : MonoBehaviour {
     // Update is called once per frame
     void Update () {
         if (isInPausedDialog && fireParticle != null) {
-            fireParticle.Simulate(Time.unscaledDeltaTime, true, false);
+            fireParticle.Simulate(Time.unscaledDeltaTime, false, false);
             glowParticle.Simulate(Time.unscaledDeltaTime, true, false);
             sparksParticle.Simulate(Time.unscaledDeltaTime, true, false);
         }

@@ -32,6 +32,11 @@ public class EraserTexure : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 		Reset();
 	}
 
+	void OnDestroy() {
+		Destroy(texRender);
+		Destroy(eraserMaterial);
+	}
+
 	bool CostCoin() {
 		if (costCoin == 0) {
 			costCoin = 200;

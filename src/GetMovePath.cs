@@ -58,7 +58,7 @@ public class GetMovePath
 
 		}
         for (int i = 1; i < results.Count; i++) { 
-            results[i - 1] = Vector3.Lerp(results[i - 1], results[i], 1);
+            results[i - 1] = Vector3.Lerp(results[i - 1], results[i], 0.5f);
 		}
 		return results;
 	}

@@ -15,10 +15,10 @@ public class Heart : MonoBehaviour {
         myImage.SetAlpha(0.4f);
         leftHeartImage.gameObject.SetActive(true);
         leftHeartImage.SetAlpha(1.0f);
-        leftHeartImage.transform.localScale = Vector3.zero;
+        leftHeartImage.transform.localScale = Vector3.one;
         rightHeartImage.gameObject.SetActive(true);
         rightHeartImage.SetAlpha(1.0f);
-        rightHeartImage.transform.localScale = Vector3.zero;
+        rightHeartImage.transform.localScale = Vector3.one;
         sequence = DOTween.Sequence();
         sequence.Append(leftHeartImage.transform.DORotate(new Vector3(0, 0, 70), 0.3f));
         sequence.Join(rightHeartImage.transform.DORotate(new Vector3(0, 0, -70), 0.3f));

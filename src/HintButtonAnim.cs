@@ -33,8 +33,9 @@ public class HintButtonAnim : MonoBehaviour
 
     public void StartAnim(bool isAddBulbShineAndShakeAnim) {
         hintButton.anchoredPosition = new Vector2(hintButton.anchoredPosition.x, hintButton.sizeDelta.y + 800);
+        seq.Kill();
         // start with top
-        DOTween.Sequence().Append(hintButton.DOAnchorPosY(-205, 0.4f))
+        seq = DOTween.Sequence().Append(hintButton.DOAnchorPosY(-205, 0.4f))
             .AppendInterval(0.5f).OnComplete(() =>
             {
                 seq = DOTween.Sequence();

@@ -18,7 +18,7 @@ public class TouchScreenEffects : MonoBehaviour
     private int touchCheersLastCount = 0;
     private float lastTouchTime = 0.0f;
 
-    private void FixedUpdate()
+    private void Update()
     {
         HandlerTouch();
     }

@@ -134,6 +134,10 @@ namespace Utils
                     resPath = "Images/btn_orange";
                     break;
 
+                case ButtonImageType.BLUE:
+                    resPath = "Images/btn_blue";
+                    break;
+
                 case ButtonImageType.DISABLE:
                     resPath = "Images/btn_disable";
                     break;
