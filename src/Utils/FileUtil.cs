@@ -15,12 +15,13 @@ public class FileUtil {
 		}
 	}	
 
-	public static void MoveFile(string sourcePath, string destPath) {
+	public static bool MoveFile(string sourcePath, string destPath) {
 		try {
 			File.Move(sourcePath, destPath);
 		} catch (Exception) {
-			return;
+			return false;
 		}
+		return true;
 	}	
 	
 	public static bool LoadString(string path, out string data) {
