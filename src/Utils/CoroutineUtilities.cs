@@ -4,7 +4,7 @@ using UnityEngine.SceneManagement;
 
 namespace Utils {
 #region CoroutineUtilities
-public class CoroutineUtilitiescs {
+public class CoroutineUtilities {
 
 }
 #endregion
