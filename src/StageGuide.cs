@@ -36,7 +36,7 @@ public class StageGuide : MonoBehaviour {
         initY = handImage.rectTransform.anchoredPosition.y;
     }
 
-    public void StarAnim()
+    public void StartAnim()
     {
         float scaleTime = 0.6f;
         bgMaskTransform.localScale = Vector3.one;

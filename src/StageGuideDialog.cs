@@ -63,7 +63,7 @@ public class StageGuideDialog : Dialog<StageGuideDialogContext>
                     break;
             }
             stageGuide.SetGuideType(dialogContext.Type, target);
-            stageGuide.StarAnim();
+            stageGuide.StartAnim();
         }
         playLevel.text = string.Format("{0}", GameRecord.GetDisplayLevel(GameRecord.CurrentLevel));
 

@@ -10,12 +10,12 @@ public class StickmanGuideAnim : MonoBehaviour {
     private bool isRegisterCallback;
 
     private void Start() {
-        StarAnim();
+        StartAnim();
         Reg.OnStickGuideStop.AddListener(StopAnim);
         isRegisterCallback = true;
     }
 
-    private void StarAnim() {
+    private void StartAnim() {
         float fadeDuration = 0.8f;
         guideText.DOFade(0, 0);
         guideImage.DOFade(0, 0);

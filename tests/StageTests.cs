@@ -117,7 +117,7 @@ public class StageTests
         Assert.Equal(new[] { "stage_guide_item_upgrade_finished", "stage_guide_1_finished", "stage_guide_2_finished" }, events);
         Assert.True(hand == null);
         var guide = Object.Instantiate(Resources.Load<StageGuide>("StageGuide"));
-        guide.StarAnim();
+        guide.StartAnim();
         guide.StopAnim();
         Commands.Run("wait 1");
         Assert.Equal(1, guide.transform.Find("bgMaskTransform").localScale.x);
