@@ -60,14 +60,14 @@ public class SceneNavigator
 		GotoChapterList(forward, true);
 	}
 
-	public static void GotoChapterList(bool forward, bool isAinm)
+	public static void GotoChapterList(bool forward, bool isAnim)
 	{
 		if (TransitionHelper.Instance.IsTransitionAnimating())
 		{
 			return;
 		}
 		SceneNavigator.mIsForward = forward;
-		if (isAinm)
+		if (isAnim)
 		{
 			TransitionHelper.Instance.DoTransition("ChapterList", forward);
 		}

@@ -74,7 +74,7 @@ public class SkinPreviewDialog : Dialog
         base.Close();
     }
 
-    private void UpdateVideoButtonStas(bool isLoaded)
+    private void UpdateVideoButtonState(bool isLoaded)
     {
         var isLoading = !isLoaded;
 
@@ -89,7 +89,7 @@ public class SkinPreviewDialog : Dialog
 
     private void OnVideoLoaded(AppEvent evt)
     {
-        UpdateVideoButtonStas(AppHintRewardAd.Double.IsLoadedWhenShow());
+        UpdateVideoButtonState(AppHintRewardAd.Double.IsLoadedWhenShow());
     }
 
     private void OnVideoReward(AppEvent<string> evt)

@@ -44,11 +44,11 @@ public class SplashController : MonoBehaviour
 			isFromNotification = true;
 		}
 		else if (!Reg.isFromVideoCommentNotify && PlatformUtils.IsFromVideoLikeNotify()) {
-			int videorId = PlatformUtils.GetVideoLikeNotifyDisplayLevel();
-			if (videorId == 0) {
+			int videoLevelId = PlatformUtils.GetVideoLikeNotifyDisplayLevel();
+			if (videoLevelId == 0) {
 				SceneManager.LoadScene(UserStrategy.GetHomeSceneName());
 			} else {
-				int videoOrder = GameRecord.GetOrderById(videorId);
+				int videoOrder = GameRecord.GetOrderById(videoLevelId);
 				SceneNavigator.GotoLevelList(true, videoOrder, false);
 			}
 			

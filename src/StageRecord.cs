@@ -3,7 +3,7 @@ using UnityEngine;
 public class StageRecord
 {
     private static StageRecord instance;
-    private static int MAX_LEVEL_HIIF = 2;//升级最大等级
+    private static int MAX_LEVEL_HIFI = 2;//升级最大等级
     private static int MAX_LEVEL_MIC = 2;
     private static int MAX_LEVEL_STICKMAN = 2;
     private static int hifiLevel = 1;//当前等级
@@ -32,7 +32,7 @@ public class StageRecord
     }
     public bool AddHiFiLevel()
     {
-        if (hifiLevel < MAX_LEVEL_HIIF)
+        if (hifiLevel < MAX_LEVEL_HIFI)
         {
             hifiLevel++;
             return true;

@@ -28,14 +28,14 @@ public class StageUpgradeAnim : MonoBehaviour {
 
         float scaleTarget;
 
-        var orthographicSize = Camera.main.orthographicSize * 2;
-        var width = orthographicSize / Screen.height * Screen.width;
+        var cameraHeight = Camera.main.orthographicSize * 2;
+        var width = cameraHeight / Screen.height * Screen.width;
 
-        bool isPortratit = Screen.height > Screen.width;
+        bool isPortrait = Screen.height > Screen.width;
 
-        if (isPortratit)
+        if (isPortrait)
         {
-            scaleTarget = orthographicSize;
+            scaleTarget = cameraHeight;
         }
         else
         {

@@ -403,22 +403,22 @@ public class UserBehaviour
 
     public void RecordLevelStarTime()
     {
-        int curentUnitTime = TimeUtil.GetCurentUnixTimeStamp();
-        PlayerPrefs.SetInt("level_start_time",curentUnitTime);
+        int currentUnixTime = TimeUtil.GetCurentUnixTimeStamp();
+        PlayerPrefs.SetInt("level_start_time",currentUnixTime);
         PlayerPrefs.Save();
     }
 
     public bool IsOutFloatHintEndTime()
     {
 
-        int lastStratTime = PlayerPrefs.GetInt("level_start_time",0);
-        return TimeUtil.GetCurentUnixTimeStamp() - lastStratTime > 30;
+        int lastStartTime = PlayerPrefs.GetInt("level_start_time",0);
+        return TimeUtil.GetCurentUnixTimeStamp() - lastStartTime > 30;
     }
 
     public int GetLevelConsumeTime()
     {
-        int lastStratTime = PlayerPrefs.GetInt("level_start_time",0);
-        return TimeUtil.GetCurentUnixTimeStamp() - lastStratTime;
+        int lastStartTime = PlayerPrefs.GetInt("level_start_time",0);
+        return TimeUtil.GetCurentUnixTimeStamp() - lastStartTime;
     }
 
 }
