@@ -28,7 +28,7 @@ public class SceneSkinBgObserver : MonoBehaviour
             //创建背景图片大小，1:1等比缩放
             float screenWidth = Screen.width;
             float screenHeight = Screen.height;
-            float screenRatio = (float)screenWidth / (float)screenHeight;
+            float screenRatio = screenWidth / screenHeight;
             spriteRenderer.sprite = SceneSkinManager.Instance.CurrentColorBgSprite;
 
             if (SceneSkinManager.Instance.CurrentSkinType == SceneSkinType.Sky ||
