@@ -5,7 +5,7 @@ using Utils;
 
 public class UserStrategy
 {
-    private const int CHALLENGE_UNLOCKED_LEVLES = 60;
+    private const int CHALLENGE_UNLOCKED_LEVELS = 60;
 
     static int launchCount;
         const string PREF_KEY_LAUNCH_COUNT = "us_launch_count";
@@ -81,7 +81,7 @@ public class UserStrategy
         /// <returns></returns>
         public static bool IsChallengeUnlocked()
         {
-            return GameRecord.MaxPassedLevel - GameRecord.TutorialLevelCount >= CHALLENGE_UNLOCKED_LEVLES;
+            return GameRecord.MaxPassedLevel - GameRecord.TutorialLevelCount >= CHALLENGE_UNLOCKED_LEVELS;
         }
 
         public static int GetRemainingVisitCommunityCount()
@@ -199,10 +199,10 @@ public class UserStrategy
             }
 
             int displayLevel = GameRecord.GetDisplayLevel(GameRecord.CurrentLevel);
-            int randomRegen = UserBehaviour.Instance.GetRandomRetryIntervalForShowHint(currentLevel);
+            int retryInterval = UserBehaviour.Instance.GetRandomRetryIntervalForShowHint(currentLevel);
             int count = UserBehaviour.Instance.GetRetryCountForShowHint(currentLevel);
 
-            return (displayLevel <= 20 && count >= 1 && (count - 1) % 2 == 0) || (displayLevel > 20 && count >= randomRegen && (count - randomRegen) % 2 == 0);
+            return (displayLevel <= 20 && count >= 1 && (count - 1) % 2 == 0) || (displayLevel > 20 && count >= retryInterval && (count - retryInterval) % 2 == 0);
         }
 
         public static bool ShouldShowFloatLuckySpin(int currentLevel)
@@ -213,10 +213,10 @@ public class UserStrategy
             }
 
             int displayLevel = GameRecord.GetDisplayLevel(GameRecord.CurrentLevel);
-            int randomRegen = UserBehaviour.Instance.GetRandomRetryIntervalForShowHint(currentLevel);
+            int retryInterval = UserBehaviour.Instance.GetRandomRetryIntervalForShowHint(currentLevel);
             int count = UserBehaviour.Instance.GetRetryCountForShowHint(currentLevel);
 
-            return displayLevel > 10 && GameRecord.CoinsVolume < 200 && !UserBehaviour.Instance.IsSpinButtonShow() && count >= randomRegen - 2;
+            return displayLevel > 10 && GameRecord.CoinsVolume < 200 && !UserBehaviour.Instance.IsSpinButtonShow() && count >= retryInterval - 2;
         }
 
         public static bool ShouldShowHintHand(int level)
@@ -362,7 +362,7 @@ public class UserStrategy
 
             int nowTime = Utils.TimeUtil.GetCurentUnixTimeStamp();
             int lastWatchVideoAdTime = CPlayerPrefs.GetInt("last_watch_video_ad_time", 0);
-            if (nowTime - lastWatchVideoAdTime < CHALLENGE_UNLOCKED_LEVLES)
+            if (nowTime - lastWatchVideoAdTime < 60)
             {
                 return false;
             }
@@ -422,7 +422,7 @@ public class UserStrategy
 
             int nowTime = Utils.TimeUtil.GetCurentUnixTimeStamp();
             int lastWatchVideoAdTime = CPlayerPrefs.GetInt("last_watch_video_ad_time", 0);
-            if (nowTime - lastWatchVideoAdTime < CHALLENGE_UNLOCKED_LEVLES)
+            if (nowTime - lastWatchVideoAdTime < 60)
             {
                 return false;
             }
