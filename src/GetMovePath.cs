@@ -47,13 +47,13 @@ public class GetMovePath
 		
 		List<Vector3> results = new List<Vector3>();
 
-        float num = UnityEngine.Random.Range(25f, 50f);
+        float steps = UnityEngine.Random.Range(25f, 50f);
 
 		for (int i = 0; i < 100; i++)
         {
-            Vector3 trans_point1 = Vector3.Lerp(begin, c, i / num);
-            Vector3 trans_point2 = Vector3.Lerp(c, end, i / num);
-            Vector3 lastoutput = Vector3.Lerp(trans_point1, trans_point2, i / num);
+            Vector3 trans_point1 = Vector3.Lerp(begin, c, i / steps);
+            Vector3 trans_point2 = Vector3.Lerp(c, end, i / steps);
+            Vector3 lastoutput = Vector3.Lerp(trans_point1, trans_point2, i / steps);
             results.Add(lastoutput);
 
 		}

@@ -259,10 +259,10 @@ public class GiftManager
         List<ScratcherRewardItemValue> copyList = new List<ScratcherRewardItemValue>(list);
         if (removeGiftTypeList != null && removeGiftTypeList.Count > 0)
         {
-            List<ScratcherRewardItemValue> removeIndexList = GetGiftTypeIndex(copyList, removeGiftTypeList);
-            if (removeIndexList != null && removeIndexList.Count >= 0)
+            List<ScratcherRewardItemValue> removeItemList = GetGiftTypeItems(copyList, removeGiftTypeList);
+            if (removeItemList != null && removeItemList.Count >= 0)
             {
-                foreach(ScratcherRewardItemValue scratcherRewardItemValue in removeIndexList)
+                foreach(ScratcherRewardItemValue scratcherRewardItemValue in removeItemList)
                 {
                     copyList.Remove(scratcherRewardItemValue);
                 }
@@ -289,7 +289,7 @@ public class GiftManager
         return copyList[result].itemType;
     }
 
-    private List<ScratcherRewardItemValue> GetGiftTypeIndex(List<ScratcherRewardItemValue> cardValues, List<GiftType> giftTypeList)
+    private List<ScratcherRewardItemValue> GetGiftTypeItems(List<ScratcherRewardItemValue> cardValues, List<GiftType> giftTypeList)
     {
         List<ScratcherRewardItemValue> list = new List<ScratcherRewardItemValue>();
         if(cardValues != null && cardValues.Count>0)

@@ -38,10 +38,10 @@ public class LevelElementSmall : MonoBehaviour
 		info = levelCellInfo;
 		ChapterInfo inContainChapterInfo = GameRecord.GetChapterByLevel(info.Level);
 
-        int  realLevel = GameRecord.GetDisplayLevel(levelCellInfo.Level);
-        int  realMaxPassLevel = GameRecord.GetDisplayLevel(GameRecord.MaxPassedLevel);
+        int  displayLevel = GameRecord.GetDisplayLevel(levelCellInfo.Level);
+        int  displayMaxPassedLevel = GameRecord.GetDisplayLevel(GameRecord.MaxPassedLevel);
 
-        levelText.text = realLevel.ToString();
+        levelText.text = displayLevel.ToString();
 		if(null!=passedImage)
 			passedImage.SetActive(false);
 		lockedImage.SetActive(info.IsLocked);

@@ -130,17 +130,17 @@ public class NewMoreSolutionDialog : Dialog<NewMoreSolutionDialogContext> {
 
         mask.DOFade(0.8f, 0.3f);
 
-        Vector2 norancPos = normalContainer.anchoredPosition;
+        Vector2 normalPos = normalContainer.anchoredPosition;
         Vector2 buttonAreaPos = buttonAreaContainer.anchoredPosition;
 
-        normalContainer.DOAnchorPosY(norancPos.y + 800, 0);
+        normalContainer.DOAnchorPosY(normalPos.y + 800, 0);
         buttonAreaContainer.DOAnchorPosY(buttonAreaPos.y - 800, 0);
 
         countDownImage.transform.localScale = Vector3.zero;
         videoButton.transform.localScale = Vector3.zero;
         continueBtn.transform.localScale = Vector3.zero;
 
-        normalContainer.DOAnchorPosY(norancPos.y, 0.4f).SetEase(Ease.OutBack);
+        normalContainer.DOAnchorPosY(normalPos.y, 0.4f).SetEase(Ease.OutBack);
         buttonAreaContainer.DOAnchorPosY(buttonAreaPos.y, 0.4f);
 
         countDownImage.transform.DOScale(Vector3.one, 0.35f).SetEase(Ease.OutBack).SetDelay(0.25f);

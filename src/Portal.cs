@@ -22,9 +22,9 @@ public class Portal : MonoBehaviour
         transform.Rotate(transform.forward * (Time.unscaledDeltaTime * 270));
         if (catchedRigidbody != null)
         {
-            Vector2 forward = catchedRigidbody.velocity;
+            Vector2 velocity = catchedRigidbody.velocity;
             Vector2 direction = transform.position - catchedRigidbody.gameObject.transform.position;
-            Vector2 force = direction * AttractionFactor - forward * VelocityFactor;
+            Vector2 force = direction * AttractionFactor - velocity * VelocityFactor;
             catchedRigidbody.AddForce(force);
         }
     }

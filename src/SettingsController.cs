@@ -60,8 +60,8 @@ public class SettingsController : BasePageController
 
         if (transitionObject == null) { return; }
 
-        RawImage transitionGrm = transitionObject.transform.Find("RawImage").GetComponent<RawImage>();
-        if (transitionGrm == null) { return; }
+        RawImage transitionImage = transitionObject.transform.Find("RawImage").GetComponent<RawImage>();
+        if (transitionImage == null) { return; }
 
         if (panelObj != null)
         {
@@ -72,7 +72,7 @@ public class SettingsController : BasePageController
             panelObj.transform.DOMoveX(pos.x + width, TransitionHelper.PageTransitionDuration);
         }
 
-        transitionGrm.transform.DOMoveX(transitionGrm.transform.position.x + width, TransitionHelper.PageTransitionDuration).OnComplete(() =>
+        transitionImage.transform.DOMoveX(transitionImage.transform.position.x + width, TransitionHelper.PageTransitionDuration).OnComplete(() =>
         {
             Destroy(transitionObject);
         });

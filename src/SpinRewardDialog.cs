@@ -214,13 +214,13 @@ public class SpinRewardDialog : Dialog<SpinRewardDialogContext>
 
     void RemoveSmallCoinsChance()
     {
-        for (var value = 0; value < itemValues.Count; ++value)
+        for (var i = 0; i < itemValues.Count; ++i)
         {
-            var item = itemValues[value];
+            var item = itemValues[i];
             if (item.itemType == SpinRewardItemType.CoinPackSmall)
             {
                 item.chance = 0;
-                itemValues[value] = item;
+                itemValues[i] = item;
             }
         }
     }
@@ -229,9 +229,9 @@ public class SpinRewardDialog : Dialog<SpinRewardDialogContext>
     {
         items = new List<SpinRewardItem>();
 
-        for (var value = 0; value < itemValues.Count; ++value)
+        for (var i = 0; i < itemValues.Count; ++i)
         {
-            var itemValue = itemValues[value];
+            var itemValue = itemValues[i];
             var item = Instantiate(itemPrefab, contentTransform);
             item.SetItemValue(itemValue);
             items.Add(item);

@@ -159,8 +159,8 @@ public class StageUpgradeButton : MonoBehaviour
     public void OnUpgradeItemClicked()
     {
 
-        int minLevel = GameRecord.GetDisplayLevel(GameRecord.MaxPassedLevel);
-        if (upgradeItem != null && minLevel >= upgradeItem.UnlockProgress)
+        int maxPassedLevel = GameRecord.GetDisplayLevel(GameRecord.MaxPassedLevel);
+        if (upgradeItem != null && maxPassedLevel >= upgradeItem.UnlockProgress)
         {
             if (GameRecord.CoinsVolume >= upgradeItem.UnlockCoins)
             {

@@ -74,9 +74,9 @@ public class StageUpgradeMsg : MonoBehaviour
         locationImg.sprite = stageImages[(stageLevel > maxImagesLength ? maxImagesLength : stageLevel) - 1];
 
         locationImgMask.transform.localScale = Vector3.zero;
-        Color match = shining.color;
-        match.a = 0f;
-        shining.color = match;
+        Color shiningColor = shining.color;
+        shiningColor.a = 0f;
+        shining.color = shiningColor;
 
         Sequence sequence = DOTween.Sequence();
         sequence.Append(shining.DOFade(1.0f, 1f));

@@ -86,11 +86,11 @@ public class StickmanTip : Dialog
         sequence.AppendCallback(() =>
             {
                 textUpdateAnim.StartEffect(()=> {
-                    var upgradeSegSequence = DOTween.Sequence();
-                    upgradeSegSequence.AppendInterval(0.5f);
-                    upgradeSegSequence.Append(closeBtn.gameObject.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.OutBack));
-                    upgradeSegSequence.SetUpdate(true);
-                    upgradeSegSequence.OnComplete(() =>
+                    var closeButtonSequence = DOTween.Sequence();
+                    closeButtonSequence.AppendInterval(0.5f);
+                    closeButtonSequence.Append(closeBtn.gameObject.transform.DOScale(Vector3.one, 0.4f).SetEase(Ease.OutBack));
+                    closeButtonSequence.SetUpdate(true);
+                    closeButtonSequence.OnComplete(() =>
                     {
                         PlayButtonAnim();
                     });

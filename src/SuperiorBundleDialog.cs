@@ -96,8 +96,8 @@ public class SuperiorBundleDialog : Dialog
 
     public void OnPaySuccess(AppEvent<string> appEvent)
     {
-        string jsonstr = appEvent.data;
-        if (jsonstr == "superior_bundle"){
+        string productId = appEvent.data;
+        if (productId == "superior_bundle"){
             Reg.EventDispatcher.RemoveEventListener<AppEvent<string>>("payment_successed", OnPaySuccess);
             Close();
 

@@ -193,13 +193,13 @@ public class VIPDialog : Dialog<VIPDialogContext>
 
         string levelName = GameRecord.GetLevelName(GameRecord.CurrentLevel);
         int displayLevel = GameRecord.GetDisplayLevel(GameRecord.CurrentLevel);
-        int lifeCount = UserBehaviour.Instance.GetRetryCount(displayLevel);
+        int retryCount = UserBehaviour.Instance.GetRetryCount(displayLevel);
         int useHintCount = UserBehaviour.Instance.GetUseHintCount(displayLevel);
         int videoCount = UserStrategy.GetTotalVideoAdWatchTimes();
 
 
         jsonObject.Add("level_name", levelName);
-        jsonObject.Add("retry_times", lifeCount);
+        jsonObject.Add("retry_times", retryCount);
         jsonObject.Add("use_hint_count", useHintCount);
         jsonObject.Add("coin_volume", GameRecord.CoinsVolume);
         jsonObject.Add("video_ad_count", videoCount);
