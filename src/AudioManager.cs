@@ -16,7 +16,7 @@ public class AudioManager : MonoSingleton<AudioManager>
 	private AudioSource stageSong3;
 
 	private AudioClip latestClip;
-	private AudioClip clipLasttime;
+	private AudioClip spinClip;
 	private bool isPlayingStageSong = false;
 
 	public void PlaySound(string path)
@@ -29,11 +29,11 @@ public class AudioManager : MonoSingleton<AudioManager>
 		AudioClip clip = null;
 		if ("Sound/Spin".Equals(path))
 		{
-			if (clipLasttime == null)
+			if (spinClip == null)
 			{
-				clipLasttime = Resources.Load<AudioClip>(path);
+				spinClip = Resources.Load<AudioClip>(path);
 			}
-			clip = clipLasttime;
+			clip = spinClip;
 		}
 		else
 		{

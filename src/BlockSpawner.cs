@@ -114,12 +114,12 @@ public class BlockSpawner : MonoBehaviour
             bool isUp = RandomUtil.GetBool();
             float margin = Random.Range(ball.MyCollider.radius, ball.MyCollider.radius * 3);
             float length = Mathf.Min(3.5f, Reg.ScreenSize.y - 3 - margin);
-            float aa = length + 0.5f;
-            GameObject cube2 = Create(squarePrefab, new Vector3(posX, aa + (isUp ? -margin : margin), 0));
+            float offsetY = length + 0.5f;
+            GameObject cube2 = Create(squarePrefab, new Vector3(posX, offsetY + (isUp ? -margin : margin), 0));
             cube2.transform.localScale = new Vector3(0.3f, length, 1);
             spawnedList.Add(cube2);
             length = Mathf.Min(3.5f, Reg.ScreenSize.y - ball.MyCollider.radius * 5);
-            cube2 = Create(squarePrefab, new Vector3(posX, -aa + (isUp ? -margin : margin), 0));
+            cube2 = Create(squarePrefab, new Vector3(posX, -offsetY + (isUp ? -margin : margin), 0));
             cube2.transform.localScale = new Vector3(0.3f, length, 1);
             spawnedList.Add(cube2);
         }
@@ -134,12 +134,12 @@ public class BlockSpawner : MonoBehaviour
             bool isUp = RandomUtil.GetBool();
             float margin = Random.Range(ball.MyCollider.radius, ball.MyCollider.radius * 3);
             float length = Mathf.Min(3.5f, Reg.ScreenSize.y - 3 - margin);
-            float aa = length + 0.5f;
-            GameObject cube2 = Create(squarePrefab, new Vector3(posX, aa + (isUp ? -margin : margin), 0));
+            float offsetY = length + 0.5f;
+            GameObject cube2 = Create(squarePrefab, new Vector3(posX, offsetY + (isUp ? -margin : margin), 0));
             cube2.transform.localScale = new Vector3(0.3f, length, 1);
             spawnedList.Add(cube2);
             length = Mathf.Min(3.5f, Reg.ScreenSize.y - ball.MyCollider.radius * 5);
-            cube2 = Create(dangerPrefab, new Vector3(posX, -aa + (isUp ? -margin : margin), 0));
+            cube2 = Create(dangerPrefab, new Vector3(posX, -offsetY + (isUp ? -margin : margin), 0));
             cube2.transform.localScale = new Vector3(0.3f, length, 1);
             spawnedList.Add(cube2);
         }
@@ -148,12 +148,12 @@ public class BlockSpawner : MonoBehaviour
             bool isUp = RandomUtil.GetBool();
             float margin = Random.Range(ball.MyCollider.radius, ball.MyCollider.radius * 3);
             float length = Mathf.Min(3.5f, Reg.ScreenSize.y - 3 - margin);
-            float aa = length + 0.5f;
-            GameObject cube2 = Create(dangerPrefab, new Vector3(posX, aa + (isUp ? -margin : margin), 0));
+            float offsetY = length + 0.5f;
+            GameObject cube2 = Create(dangerPrefab, new Vector3(posX, offsetY + (isUp ? -margin : margin), 0));
             cube2.transform.localScale = new Vector3(0.3f, length, 1);
             spawnedList.Add(cube2);
             length = Mathf.Min(3.5f, Reg.ScreenSize.y - ball.MyCollider.radius * 5);
-            cube2 = Create(squarePrefab, new Vector3(posX, -aa + (isUp ? -margin : margin), 0));
+            cube2 = Create(squarePrefab, new Vector3(posX, -offsetY + (isUp ? -margin : margin), 0));
             cube2.transform.localScale = new Vector3(0.3f, length, 1);
             spawnedList.Add(cube2); 
         }
@@ -187,12 +187,12 @@ public class BlockSpawner : MonoBehaviour
             bool isUp = RandomUtil.GetBool();
             float margin = Random.Range(ball.MyCollider.radius, ball.MyCollider.radius * 3);
             float length = Mathf.Min(3.5f, Reg.ScreenSize.y - 3 - margin);
-            float aa = length + 0.5f;
-            GameObject cube2 = Create(dangerPrefab, new Vector3(posX, aa + (isUp ? -margin : margin), 0));
+            float offsetY = length + 0.5f;
+            GameObject cube2 = Create(dangerPrefab, new Vector3(posX, offsetY + (isUp ? -margin : margin), 0));
             cube2.transform.localScale = new Vector3(0.3f, length, 1);
             spawnedList.Add(cube2);
             length = Mathf.Min(3.5f, Reg.ScreenSize.y - ball.MyCollider.radius * 5);
-            cube2 = Create(dangerPrefab, new Vector3(posX, -aa + (isUp ? -margin : margin), 0));
+            cube2 = Create(dangerPrefab, new Vector3(posX, -offsetY + (isUp ? -margin : margin), 0));
             cube2.transform.localScale = new Vector3(0.3f, length, 1);
             spawnedList.Add(cube2);
         }

@@ -51,7 +51,7 @@ public static class CollectionHelper
         return list[index];
     }
 
-    public static T GetRandomKey<K, T>(this IDictionary<K, T> dict, int? seed = null)
+    public static T GetRandomValue<K, T>(this IDictionary<K, T> dict, int? seed = null)
     {
         List<T> list = new List<T>();
         list.AddRange(dict.Values);
@@ -61,7 +61,7 @@ public static class CollectionHelper
 
     public static bool Exists<T>(this T[] array, Predicate<T> match)
     {
-        return !(FindIndex(array, match) == -1);
+        return FindIndex(array, match) != -1;
     }
 
     public static T Find<T>(this T[] array, Predicate<T> match)
@@ -121,8 +121,8 @@ public static class CollectionHelper
         {
             throw new ArgumentNullException("match");
         }
-        int num = startIndex + count;
-        for (int i = startIndex; i < num; i++)
+        int endIndex = startIndex + count;
+        for (int i = startIndex; i < endIndex; i++)
         {
             if (match(array[i]))
             {
