@@ -66,8 +66,7 @@ public class DataSyncMonitor : MonoBehaviour
     public void OnUploadComplete(string flag)
     {
         LoadingDialog.EndLoading();
-        bool tf = (flag == "1");
-        Reg.OnUploadRecordComplete.Invoke(tf);
+        Reg.OnUploadRecordComplete.Invoke(flag == "1");
     }
 
     //返回退出key status 

@@ -134,8 +134,8 @@ public class FloatHintAnim : MonoBehaviour
     private void StartCountDown()
     {
         countDownImage.gameObject.SetActive(true);
-        text.gameObject.SetActive(isHintFree ? true : false);
-        cointText.gameObject.SetActive(!isHintFree ? true : false);
+        text.gameObject.SetActive(isHintFree);
+        cointText.gameObject.SetActive(!isHintFree);
         innerImage.gameObject.SetActive(true);
         UnityUtil.SetAlpha(countDownImage, 0);
         if (isHintFree) {
