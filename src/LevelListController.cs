@@ -232,7 +232,7 @@ public class LevelListController : BasePageController {
             SceneNavigator.GotoLevel(cellInfo.Level, true);
             //cellInfo.Level is order of 1 to max level, so is 'GameRecord.GetLevelId(cellInfo.Level)'
 
-            Reg.icClickRetry = false; //stand for from LevelGallery comes into GameScene
+            Reg.isClickRetry = false; //stand for from LevelGallery comes into GameScene
         }
     }
 

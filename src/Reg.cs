@@ -33,7 +33,7 @@ public static class Reg
     public static bool isFromRewardNotify;
     public static bool isRecordUserBehavior;
     public static bool isWin;
-    public static bool icClickRetry;
+    public static bool isClickRetry;
     public static bool videoRecordStatus;
     public static bool isShowBoostGuide;
     public static bool isShowShopEntryInGamePage;

@@ -529,7 +529,7 @@ public class UserStrategy
                 PlatformUtils.RecordCurLevelFailureTimes();
                 if (isClickRetry)
                 {
-                    Reg.icClickRetry = isClickRetry;
+                    Reg.isClickRetry = isClickRetry;
                 }
             }            
         }
